@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class CameraInit : MonoBehaviour 
+{
+
+	// Use this for initialization
+	void Start () 
+    {
+        CheckResolution();
+	}
+
+    void CheckResolution()
+    {
+        int Width = 1280;
+        int FPS_Limit = 30;
+
+        float tmpHeight;
+
+        // Scales the width down to 1280 keeping the aspect, e.g. 1920x1080 becomes 1280x720.
+        if(Screen.width > 1280 || Screen.height > 720)
+        {
+            tmpHeight = (float)Width / (float)Screen.width;
+            Screen.SetResolution(Width, Mathf.RoundToInt(tmpHeight * Screen.height), true, FPS_Limit);
+
+            Debug.Log(Screen.currentResolution.width + "x" + Screen.currentResolution.height);
+        }
+
+        // The frame cap applies on every screen, not only scaled ones.
+        Application.targetFrameRate = FPS_Limit;
+    }
+}

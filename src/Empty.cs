@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members and adds no behaviour to its GameObject.
+/// </summary>
+public class Empty : MonoBehaviour {
+
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Persistent Wwise sound holder shared through static state.
+/// </summary>
+public class Sound : MonoBehaviour
+{
+    static GameObject obj;
+
+    void Awake()
+    {
+        obj = this.gameObject;
+        // Kept across scenes so the static obj stays valid.
+        DontDestroyOnLoad(this.gameObject);
+    }
+
+    void Start()
+    {
+        AkSoundEngine.PostEvent("levelMusic", obj);
+    }
+
+    public static bool musicChange = true;
+    public static bool soundChange = true;
+    public static void Music(string name)
+    {
+        if (musicChange)
+        {
+            AkSoundEngine.SetSwitch("levelMusic", name, obj);
+        }
+    }
+    public static void SoundChange(bool offset)
+    {
+        soundChange = offset;
+        TowerManager.Instance.setSound(offset);
+    }
+
+
+    /// <summary>
+    /// The switch is cleared first, while musicChange still holds its old value.
+    /// </summary>
+    public static void MusicChange(bool offset)
+    {
+        Music(string.Empty);
+        musicChange = offset;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component. The wave logic lives in Wave and WaveManager.
+/// </summary>
+public class Waves : MonoBehaviour
+{
+
+
+
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Level tile that switches its child "Locked" and "Unlocked" objects.
+/// </summary>
+public class level : MonoBehaviour {
+    GameObject Locked;
+    GameObject Unlocked;
+    public int index;
+    public SelectLevel levelUnlock;
+    MenuGame menu;
+
+    void Awake()
+    {
+        menu = FindObjectOfType<MenuGame>();
+        Locked = transform.Find("Locked").gameObject;
+        Unlocked = transform.Find("Unlocked").gameObject;
+        levelUnlock = Unlocked.GetComponent<SelectLevel>();
+    }
+
+    void Start()
+    {
+        index = Unlocked.GetComponent<SelectLevel>().index;
+        // SelectLevel indexes start at 1, so they map to slot index-1; this runs before
+        // MenuGame.Start only if this Start is called first.
+        menu.lvl[index - 1] = this;
+    }
+
+    public void Unlock(bool count)
+    {
+        if (count)
+        {
+            Unlocked.SetActive(true);
+            Locked.SetActive(false);
+        }
+        else
+        {
+            Unlocked.SetActive(false);
+            Locked.SetActive(true);
+        }
+    }
+}
