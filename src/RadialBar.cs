@@ -40,7 +40,7 @@ public class RadialBar : MonoBehaviour
                 // Enemies of any other type count toward neither total.
                 foreach (GameObject obj in w.waves.OrderEnemy)
                 {
-                    if (obj.GetComponent<Enemy>().type == Enemy.EnemyType.Ground)
+                    if (obj.GetComponent<Enemy>().type == Enemy.EnemyType.Walk)
                     {
                         gr++;
                     }

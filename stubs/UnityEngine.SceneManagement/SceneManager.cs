@@ -1,0 +1,17 @@
+// Stand-in for Unity's scene loading (UnityEngine.SceneManagement): a requested scene is built by
+// the host's builder for its build index at the end of the frame.
+namespace UnityEngine.SceneManagement
+{
+    public class AsyncOperation
+    {
+    }
+
+    public static class SceneManager
+    {
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        {
+            Engine.RequestScene(sceneBuildIndex);
+            return new AsyncOperation();
+        }
+    }
+}
