@@ -193,7 +193,12 @@ namespace UnityEngine
         }
     }
 
-    public class Animator : Behaviour
+    interface ITick
+    {
+        void Tick();
+    }
+
+    public class Animator : Behaviour, ITick
     {
         public List<AnimationClip> clips = new List<AnimationClip>();
         public float speed = 1;
@@ -217,7 +222,7 @@ namespace UnityEngine
             if (!value && playing == name) current = null;
         }
 
-        internal void Tick()
+        public void Tick()
         {
             float end = time + Time.deltaTime * speed;
             while (current != null)
@@ -285,7 +290,17 @@ namespace UnityEngine
         public float orthographicSize;
     }
 
-    public class ParticleSystem : Component
+    /// <summary>Draws nothing; with a lifetime it destroys its object when done, as Unity's stop
+    /// action Destroy does.</summary>
+    public class ParticleSystem : Component, ITick
     {
+        public float lifetime;
+        [NonSerialized] float age;
+
+        public void Tick()
+        {
+            age += Time.deltaTime;
+            if (lifetime > 0 && age >= lifetime) Destroy(gameObject);
+        }
     }
 }

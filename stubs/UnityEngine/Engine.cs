@@ -44,8 +44,8 @@ namespace UnityEngine
 
         internal static void RequestScene(object key) { sceneToLoad = key; }
 
-        /// <summary>One frame of 1/30 s real time: Start, Update, coroutines, animators, LateUpdate,
-        /// trigger contacts, OnGUI, then destroys and a requested scene.</summary>
+        /// <summary>One frame of 1/30 s real time: Start, Update, coroutines, animators and particles,
+        /// LateUpdate, trigger contacts, OnGUI, then destroys and a requested scene.</summary>
         public static void Frame()
         {
             frame++;
@@ -59,7 +59,8 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in Behaviours().ToList()) if (b.started && Live(b)) Call(b, "Update");
             foreach (Coroutine c in coroutines.ToList()) if (coroutines.Contains(c) && c.startFrame != frame) c.Step();
-            foreach (Animator a in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animator>().ToList()) if (a.enabled) a.Tick();
+            foreach (ITick a in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<ITick>().ToList())
+                if (!(a is Behaviour b) || b.enabled) a.Tick();
             foreach (MonoBehaviour b in Behaviours().ToList()) if (b.started && Live(b)) Call(b, "LateUpdate");
             Physics.Contacts();
             Labels.Clear();
