@@ -49,7 +49,7 @@ namespace Example
             Transform canvas = Go("Canvas", null, tag: "ConvasInGame").Add<Canvas>().transform;
             Go("Floating", canvas);
             Go("MovePosotion", canvas, 1100, 680, tag: "MovePosotion");
-            GameObject loading = Label("Loading", canvas, "loading", active: false).gameObject;
+            GameObject loading = Label("Loading", canvas, "loading".Localize(), active: false).gameObject;
             GameObject cam = Go("Main Camera", null, 0, 50, 0, tag: "MainCamera");
             cam.Add<Camera>(c => c.orthographicSize = 20);
             cam.Add<BitBenderGames.TouchInputController>();
@@ -370,6 +370,7 @@ namespace Example
             Button("Resume", pauseMenu.transform, 640, 400, pause.onClickPlay, () => pauseMenu.SetActive(false));
             Button("SoundOff", pauseMenu.transform, 600, 300, pause.soundOff);
             Button("SoundOn", pauseMenu.transform, 680, 300, pause.soundOn);
+            Button("Menu", pauseMenu.transform, 640, 200, pauseMenu.Add<Exit>().ExitGame);
             Button("Speed", controls, 1160, 680, controls.gameObject.Add<BoostBtn>().Boost);
             Waves(Go("Markers", canvas).transform, index, path);
         }
@@ -410,7 +411,7 @@ namespace Example
             Transform dark = Go("Darcker", canvas, tag: "Darcker").transform;
             Label("Diamond", dark, "", 1100, 620).gameObject.Add<Diamond>();
             GameObject tutorial = Go("Tutorial", canvas);
-            SelectedTower selected = Go("SelectedTower", dark).Add<SelectedTower>();
+            SelectedTower selected = Go("SelectedTower", null).Add<SelectedTower>();
             selected.Empty = Go("Selected", dark).transform;
             selected.positions = Enumerable.Range(0, 4).Select(i => Go("Place" + (i + 1), dark, 400 + 120 * i, 150).transform).ToArray();
             selected.TowersOnWorld = new List<TowerUI> { null, null, null, null };

@@ -40,12 +40,14 @@ namespace Example
 
             MusicGame music = Go("Music", canvas, 60, 660).Add<MusicGame>();
             music.musicOff = Button("MusicOff", music.transform, 0, 0, music.MusicOn, () => music.musicOff.SetActive(false));
+            Label("Text", music.musicOff.transform, "music off");
             music.musicOff.SetActive(false);
             Button("Switch", music.transform, 0, 0, music.MusicOff, () => music.musicOff.SetActive(true));
             GameObject sound = Go("Sound", canvas, 120, 660);
             Music soundOverlay = sound.Add<Music>();
             SoundChange soundChange = sound.Add<SoundChange>();
             soundOverlay.off = Button("SoundOff", sound.transform, 0, 0, soundChange.soundOn, () => soundOverlay.off.SetActive(false));
+            Label("Text", soundOverlay.off.transform, "sound off");
             soundOverlay.off.SetActive(false);
             Button("Switch", sound.transform, 0, 0, soundChange.soundOff, () => soundOverlay.off.SetActive(true));
             WatchAdForDiamonds ad = Go("Ads", canvas).Add<WatchAdForDiamonds>();
@@ -118,7 +120,7 @@ namespace Example
                 Label("Price", buy.transform);
                 UnlockTower unlock = buy.Add<UnlockTower>(u => u.nameTower = t.name);
                 buy.Add<Button>().onClick.AddListener(unlock.OnClick);
-                Go("Unlock", row, active: false);
+                Label("Unlock", row, "unlocked", active: false);
                 GameObject box = Go("Upgrades", row);
                 UpgradeOnBox upgrades = box.Add<UpgradeOnBox>(u => u.towerType = (UpgradeOnBox.TowerType)Enum.Parse(typeof(UpgradeOnBox.TowerType), t.kind));
                 upgrades.upgrades = new System.Collections.Generic.List<GameObject>();
@@ -136,7 +138,7 @@ namespace Example
                         p.type = PriceUI.Type.priceUpgradeUnlock;
                         p.index = index;
                     });
-                    buyUpgrade.bought = Go("Bought", step.transform, active: false);
+                    buyUpgrade.bought = Label("Bought", step.transform, "bought", active: false).gameObject;
                     upgrades.upgrades.Add(step);
                 }
             }

@@ -24,10 +24,10 @@ public class BuyUpgrade : MonoBehaviour {
     {
         AkSoundEngine.PostEvent("Click_btn", this.gameObject);
         price = System.Convert.ToInt32(CanBuy.GetComponentInChildren<PriceUI>().GetComponent<UnityEngine.UI.Text>().text);
-        // Diamonds are only compared here; this method does not deduct them.
         int dim = PlayerPrefs.GetInt("Diamond");
         if (price <= dim)
         {
+            PlayerPrefs.SetInt("Diamond", dim - price);
             buy();
             // The saved upgrade level for the box's tower type goes up by one per purchase.
             switch (upb.towerType)

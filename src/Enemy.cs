@@ -132,7 +132,7 @@ public class Enemy : MonoBehaviour
         if (timeDebuff != 0)
         {
             time += Time.deltaTime;
-            Damage -= damageDebuff;
+            health -= damageDebuff;
 
                 if (time >= timeDebuff || dead == true)
                 {
