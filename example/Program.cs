@@ -108,6 +108,7 @@ namespace Example
 
         static void Show()
         {
+            Console.WriteLine("-- show");
             foreach (Text text in Object.FindObjectsOfType<Text>()) Console.WriteLine(Path(text.transform) + ": " + text.text);
             foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.tag == "Enemy" || t.tag == "Tower"))
                 Console.WriteLine(t.tag.ToLower() + " " + Path(t) + " " + t.position);

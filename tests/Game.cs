@@ -1,22 +1,37 @@
 // Runs the host program as the player does: a fresh process with its own save folder, commands on
-// standard input, and what it prints read back.
+// standard input (";" between them), and what it prints read back.
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Tests
 {
     public sealed class Game
     {
+        /// <summary>From the menu into level 1, paused on the loadout.</summary>
+        public const string Level1 = "click Level1/Unlocked;click Play;wait 0.1;";
+
+        /// <summary>Level 1 started with the crossbow in the first slot.</summary>
+        public const string Started = Level1 + "click Crossbow/Unlock/Icon;wait 1.2;click Start;";
+
+        /// <summary>Started, and a crossbow built on the second spot.</summary>
+        public const string Built = Started + "tap Spot2;click Slot1/Crossbow/Button;";
+
         public readonly string DataPath = Directory.CreateTempSubdirectory("td-").FullName;
 
-        /// <summary>Runs the host on the given commands and returns all it printed.</summary>
+        public Game(string prefs = "")
+        {
+            File.WriteAllText(Path.Combine(DataPath, "PlayerPrefs.txt"), prefs.Replace(";", "\n"));
+        }
+
+        /// <summary>Runs the host on the commands and returns all it printed.</summary>
         public string Play(string commands, string scene = null, bool god = false)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Example.dll") + (scene == null ? "" : " " + scene))
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
-                RedirectStandardError = true,
             };
             start.Environment["GAME_DATA"] = DataPath;
             start.Environment["GODMODE"] = god ? "1" : "0";
@@ -24,10 +39,17 @@ namespace Tests
             {
                 p.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
                 p.StandardInput.Close();
-                string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+                string output = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
                 return output;
             }
+        }
+
+        /// <summary>What each show printed, in order.</summary>
+        public static string[] Shows(string output)
+        {
+            return output.Split("-- show").Skip(1)
+                .Select(s => string.Join("\n", s.Split('\n').Where(l => !Regex.IsMatch(l, "^(log|sound|ad|event|error): ")))).ToArray();
         }
     }
 }

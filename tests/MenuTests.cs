@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Tests
@@ -8,17 +7,138 @@ namespace Tests
         [Fact]
         public void M1_StarsOnALevelOpenTheNextAndPlayLoadsThePickedLevel()
         {
-            var game = new Game();
-            File.WriteAllText(Path.Combine(game.DataPath, "PlayerPrefs.txt"), "Level1=2\n");
-            string output = game.Play("show;click Level2/Unlocked;click Play;show;wait 0.1;show");
-            string menu = output.Substring(0, output.IndexOf("Loading"));
-            Assert.Contains("Canvas/Levels/Level1/Unlocked/Stars: **", menu);
-            Assert.Contains("Canvas/Levels/Level2/Unlocked: level 2", menu);
-            Assert.Contains("Canvas/Levels/Level3/Locked: locked", menu);
-            Assert.DoesNotContain("Level3/Unlocked", menu);
-            Assert.Contains("Canvas/Levels/Level2/Unlocked/Chosen: chosen", output);
-            Assert.Contains("Canvas/Loading/Panel/Text", output);
-            Assert.Contains("Canvas/Level: level 2", output);
+            string[] shows = Game.Shows(new Game("Level1=2").Play("show;click Level2/Unlocked;click Play;show;wait 0.1;show"));
+            Assert.Contains("Canvas/Levels/Level1/Unlocked/Stars: **", shows[0]);
+            Assert.Contains("Canvas/Levels/Level2/Unlocked: level 2", shows[0]);
+            Assert.Contains("Canvas/Levels/Level3/Locked: locked", shows[0]);
+            Assert.DoesNotContain("Level3/Unlocked", shows[0]);
+            Assert.Contains("Canvas/Levels/Level2/Unlocked/Chosen: chosen", shows[1]);
+            Assert.Contains("Canvas/Loading/Panel/Text", shows[1]);
+            Assert.Contains("Canvas/InGameGui/Top/Waves/Total: 3", shows[2]);
+        }
+
+        [Fact]
+        public void M1_PlayWithNoLevelPickedStaysInTheMenu()
+        {
+            string[] shows = Game.Shows(new Game().Play("click Play;wait 0.1;show"));
+            Assert.Contains("Canvas/Levels/Level2/Locked: locked", shows[0]);
+            Assert.DoesNotContain("Loading", shows[0]);
+        }
+
+        [Fact]
+        public void M1_GodModeOpensEveryLevel()
+        {
+            string show = Game.Shows(new Game().Play("show", god: true))[0];
+            Assert.Contains("Canvas/Levels/Level3/Unlocked: level 3", show);
+        }
+
+        [Fact]
+        public void M2_StarTotalAddsTheSavedStarsOfTheLevels()
+        {
+            Assert.Contains("Canvas/Stars: 4/9", new Game("Level1=3;Level2=1").Play("show"));
+        }
+
+        [Fact]
+        public void M3_DiamondLabelShowsTheBalanceAndGodModeSets9999()
+        {
+            Assert.Contains("Canvas/Diamond: 42", new Game("Diamond=42").Play("show"));
+            Assert.Contains("Canvas/Diamond: 9999", new Game("Diamond=42").Play("show", god: true));
+        }
+
+        [Fact]
+        public void M4_AWatchedAdGivesTwoDiamonds()
+        {
+            string output = new Game("Diamond=5").Play("click WatchAd;wait 0.1;show");
+            Assert.Contains("ad: rewarded", output);
+            Assert.Contains("Canvas/Diamond: 7", output);
+        }
+
+        [Fact]
+        public void M5_ExitShowsTheBeforeExitAdAndEndsTheProgram()
+        {
+            string output = new Game().Play("click Exit;show");
+            Assert.Contains("ad: before exit", output);
+            Assert.Empty(Game.Shows(output));
+            Assert.Contains("ad: before exit", new Game().Play("click ExitAd"));
+        }
+
+        [Fact]
+        public void M6_MusicAndSoundSwitchesShowTheirOffOverlayAgainAtStart()
+        {
+            string output = new Game().Play("click Music/Switch;click Sound/Switch;" + Game.Level1 + "click Pause;click Menu;wait 0.1;show;click MusicOff;show");
+            string[] shows = Game.Shows(output);
+            Assert.Contains("sound: switch levelMusic = \n", output);
+            Assert.Contains("Canvas/Music/MusicOff/Text: music off", shows[0]);
+            Assert.Contains("Canvas/Sound/SoundOff/Text: sound off", shows[0]);
+            Assert.DoesNotContain("music off", shows[1]);
+            Assert.EndsWith("sound: switch levelMusic = menuMusic", output.Substring(0, output.LastIndexOf("-- show")).Trim());
+        }
+
+        [Fact]
+        public void M7_LabelsShowTheRussianTextOfTheirKeys()
+        {
+            string output = new Game().Play("show;" + Game.Level1 + "click Pause;click Menu;show");
+            Assert.Contains("Canvas/Title: Защита башен", Game.Shows(output)[0]);
+            Assert.Contains("Canvas/Play/Text: Играть", Game.Shows(output)[0]);
+            Assert.Contains("Canvas/Loading: Загрузка...", Game.Shows(output)[1]);
+        }
+
+        [Fact]
+        public void M8_ALargeScreenIsScaledTo1280Wide()
+        {
+            Assert.Contains("log: 1280x720", new Game().Play(""));
+        }
+
+        [Fact]
+        public void M9_ACardShowsItsInfoThenFliesIntoTheFirstFreeSlotAndBack()
+        {
+            string[] shows = Game.Shows(new Game().Play(
+                "click Cannon;wait 0.1;show;click Info/Cannon/Select;click Crossbow;click Info/Crossbow/Select;wait 3;show;click Cannon;wait 3;show"));
+            Assert.Contains("Canvas/Info/Cannon/Text: Пушка: бьёт по площади", shows[0]);
+            Assert.Contains("Canvas/Cards/Slot1/Box/Cannon/Price: 100", shows[1]);
+            Assert.Contains("Canvas/Cards/Slot2/Box/Crossbow/Price: 70", shows[1]);
+            Assert.Contains("Canvas/Cards/CannonHome/Cannon/Price: 100", shows[2]);
+        }
+
+        [Fact]
+        public void M9_NoCardGoesIntoAClosedSlot()
+        {
+            string show = Game.Shows(new Game().Play(
+                "click Cannon;click Info/Cannon/Select;click Crossbow;click Info/Crossbow/Select;click Acid;click Info/Acid/Select;wait 3;show"))[0];
+            Assert.DoesNotContain("Slot3/Box", show);
+            Assert.Contains("Canvas/Cards/AcidHome/Acid/Price: 80", show);
+        }
+
+        [Fact]
+        public void M10_BuyingATowerTakesItsPriceOnlyWhenTheBalanceCoversIt()
+        {
+            string show = Game.Shows(new Game("Diamond=25").Play("click Shop/Crossbow/Buy;click Shop/Cannon/Buy;wait 0.1;show"))[0];
+            Assert.Contains("Canvas/Diamond: 5", show);
+            Assert.Contains("Canvas/Shop/Crossbow/Unlock: unlocked", show);
+            Assert.DoesNotContain("Canvas/Shop/Cannon/Unlock", show);
+        }
+
+        [Fact]
+        public void M11_AnUpgradeStepIsPaidMarkedBoughtAndOpensTheNext()
+        {
+            string show = Game.Shows(new Game("Diamond=100").Play("click Shop/Crossbow/Upgrades/Step1/CanBuy;wait 0.1;show"))[0];
+            Assert.Contains("Canvas/Diamond: 70", show);
+            Assert.Contains("Canvas/Shop/Crossbow/Upgrades/Step1/Bought: bought", show);
+            Assert.Contains("Canvas/Shop/Crossbow/Upgrades/Step2/CanBuy/Price: 40", show);
+        }
+
+        [Fact]
+        public void M11_AShortBalanceBuysNoStepAndTheLastStepOpensNone()
+        {
+            string show = Game.Shows(new Game("Diamond=100").Play(
+                "click Shop/Tesla/Upgrades/Step1/CanBuy;wait 0.1;click Shop/Tesla/Upgrades/Step2/CanBuy;wait 0.1;show"))[0];
+            Assert.Contains("Canvas/Diamond: 10", show);
+            Assert.DoesNotContain("Tesla/Upgrades/Step2/Bought", show);
+            string output = new Game("Diamond=200").Play("click Shop/Crossbow/Upgrades/Step1/CanBuy;wait 0.1;" +
+                "click Shop/Crossbow/Upgrades/Step2/CanBuy;wait 0.1;click Shop/Crossbow/Upgrades/Step3/CanBuy;wait 0.1;show");
+            Assert.Contains("Canvas/Shop/Crossbow/Upgrades/Step3/Bought: bought", output);
+            Assert.Contains("Canvas/Diamond: 70", output);
+            Assert.DoesNotContain("error", output);
         }
     }
 }
