@@ -443,7 +443,7 @@ namespace Example
                 ui.lockedUI.ShinigObj = Label("Shining", locked.transform, "can buy", active: false).gameObject;
                 Button("Buy", locked.transform, 0, -40, ui.Onblock);
                 GameObject unlock = Go("Unlock", go.transform, active: false);
-                Button("Icon", unlock.transform, 0, 0, ui.ClickTower);
+                Button(name + "Icon", unlock.transform, 0, 0, ui.ClickTower);
                 Label("Name", unlock.transform, name);
                 ui.unlockUI.Lvl = Label("Level", unlock.transform);
                 ui.unlockUI.Unlock = Button("Upgrade", unlock.transform, 0, -40, ui.ClickUpgrade);

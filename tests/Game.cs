@@ -13,7 +13,7 @@ namespace Tests
         public const string Level1 = "click Level1/Unlocked;click Play;wait 0.1;";
 
         /// <summary>Level 1 started with the crossbow in the first slot.</summary>
-        public const string Started = Level1 + "click Crossbow/Unlock/Icon;wait 1.2;click Start;";
+        public const string Started = Level1 + "click CrossbowIcon;wait 1.2;click Start;";
 
         /// <summary>Started, and a crossbow built on the second spot.</summary>
         public const string Built = Started + "tap Spot2;click Slot1/Crossbow/Button;";
