@@ -340,6 +340,7 @@ namespace UnityEngine
             {
                 done = true;
                 Engine.coroutines.Remove(this);
+                foreach (Coroutine parent in Engine.coroutines.Where(c => c.waitFor == this).ToList()) parent.Advance();
                 return;
             }
             object y = routine.Current;
