@@ -19,6 +19,7 @@ namespace Example
             Application.persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA")
                 ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TowerDefence");
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            UnityEngine.Random.InitState(1);
             Engine.AddScene(0, MenuScene.Build);
             for (int level = 1; level <= 3; level++)
             {

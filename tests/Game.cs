@@ -16,7 +16,7 @@ namespace Tests
         public const string Started = Level1 + "click CrossbowIcon;wait 1.2;click Start;";
 
         /// <summary>Started, and a crossbow built on the second spot.</summary>
-        public const string Built = Started + "tap Spot2;click Slot1/Crossbow/Button;";
+        public const string Built = Started + "tap Spot2;wait 0.1;click Slot1/Crossbow/Button;";
 
         public readonly string DataPath = Directory.CreateTempSubdirectory("td-").FullName;
 
