@@ -68,7 +68,7 @@ namespace Tests
         [Fact]
         public void B8_AKilledEnemyPaysSinksAndReturnsToThePool()
         {
-            string output = new Game().Play(Game.Built + "wait 21;show;wait 5;show");
+            string output = new Game().Play(Game.Built + "wait 22;show;wait 5;show");
             string[] shows = Game.Shows(output);
             Assert.Contains("sound: orcDeath", output);
             Assert.Contains("log: FirstBlood", output);
