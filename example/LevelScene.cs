@@ -22,15 +22,15 @@ namespace Example
             new Dictionary<string, (Tower.TowerType, Tower.TowerTypeAttack, int, float)>
             {
                 ["crossbow"] = (Tower.TowerType.Shoot, Tower.TowerTypeAttack.Both, 30, 9),
-                ["acid"] = (Tower.TowerType.Shoot, Tower.TowerTypeAttack.Both, 25, 8),
+                ["acid"] = (Tower.TowerType.Shoot, Tower.TowerTypeAttack.Both, 35, 9),
                 ["fire"] = (Tower.TowerType.Shoot, Tower.TowerTypeAttack.Walk, 20, 8),
                 ["cannon"] = (Tower.TowerType.Shoot, Tower.TowerTypeAttack.Walk, 40, 9),
                 ["rocket"] = (Tower.TowerType.Shoot, Tower.TowerTypeAttack.Both, 50, 11),
                 ["laser"] = (Tower.TowerType.ShootLazer, Tower.TowerTypeAttack.Both, 35, 9),
-                ["crystal"] = (Tower.TowerType.RarticleSystem, Tower.TowerTypeAttack.Both, 20, 8),
-                ["tesla"] = (Tower.TowerType.LineRender, Tower.TowerTypeAttack.Both, 30, 8),
-                ["gatling"] = (Tower.TowerType.MachineGun, Tower.TowerTypeAttack.Both, 30, 9),
-                ["hammer"] = (Tower.TowerType.Hammer, Tower.TowerTypeAttack.Walk, 50, 6),
+                ["crystal"] = (Tower.TowerType.RarticleSystem, Tower.TowerTypeAttack.Both, 50, 8),
+                ["tesla"] = (Tower.TowerType.LineRender, Tower.TowerTypeAttack.Both, 60, 8),
+                ["gatling"] = (Tower.TowerType.MachineGun, Tower.TowerTypeAttack.Both, 60, 9),
+                ["hammer"] = (Tower.TowerType.Hammer, Tower.TowerTypeAttack.Walk, 100, 6),
             };
 
         static readonly Vector3[] PathPoints = { new Vector3(-30, 0, 10), new Vector3(-10, 0, 10), new Vector3(-10, 0, -10), new Vector3(20, 0, -10), new Vector3(30, 0, -10) };
@@ -191,9 +191,9 @@ namespace Example
                     tower.LineRender = Beam("Bullets", go.transform);
                     break;
                 case Tower.TowerType.Hammer:
-                    tower.Hammer = Go("Hammer", Go("Pivot", go.transform).transform, 0, 1, 0);
+                    tower.Hammer = Go("Hammer", Go("Pivot", go.transform).transform, 0, 1, s.range / 2);
                     tower.Hammer.Clips(new AnimationClip("attack", 1, true, ("Particle", 0.5f)));
-                    tower.Hammer.Add<SphereCollider>(c => { c.radius = s.range; c.isTrigger = true; });
+                    tower.Hammer.Add<SphereCollider>(c => { c.radius = s.range / 2; c.isTrigger = true; });
                     tower.Hammer.Add<HammerTrigger>(h => { h.particle = Effect("HammerEffect", 0.5f); h.point = tower.Hammer.transform; });
                     break;
             }
@@ -305,7 +305,7 @@ namespace Example
                 {
                     w.waves.idWave = i + 1;
                     w.waves.OrderEnemy = orders[i];
-                    w.waves.startTime = i == 0 ? 1 : 20;
+                    w.waves.startTime = i == 0 ? 1 : 40;
                     w.waves.TimeWave = 2;
                     w.waves.timeAllWave = 2 * orders[i].Length;
                     w.pointResp = spawn;

@@ -21,11 +21,49 @@ namespace Tests
         }
 
         [Fact]
-        public void B1_AClearedFieldStartsTheNextWaveAtOnce()
+        public void B1_AWaveEndsOnlyWhenItsEnemiesAreGoneAndTheNextStartsAtOnce()
         {
-            string show = Game.Shows(new Game().Play(Game.Built + "tap Spot3;wait 0.1;click Slot1/Crossbow/Button;wait 45;show"))[0];
-            Assert.Contains("Waves/Passed: 2", show);
-            Assert.Contains("enemy Enemy/Catapult(Clone)", show);
+            string[] shows = Game.Shows(new Game().Play(Game.Started + "wait 30;show;wait 6;show"));
+            Assert.Contains("Waves/Passed: 1", shows[0]);
+            Assert.Contains("enemy Enemy/Dragon(Clone)", shows[0]);
+            Assert.Contains("Waves/Passed: 2", shows[1]);
+        }
+
+        [Theory]
+        [InlineData("Crossbow", "crossbowShoot", "orcDeath")]
+        [InlineData("Acid", "acidShoot", "orcDeath")]
+        [InlineData("Fire", "fireShoot", "orcDeath")]
+        [InlineData("Cannon", "core", "orcDeath")]
+        [InlineData("Launcher", "rocket", "dragonDeath")]
+        [InlineData("Laser", "laserShoot", "orcDeath")]
+        [InlineData("Crystal", "crystalShootOn", "orcDeath")]
+        [InlineData("Tesla", "teslaShootOn", "dragonDeath")]
+        [InlineData("Gatling", "gatlingShootOn", "orcDeath")]
+        [InlineData("Hammer", "hammer", "orcDeath")]
+        public void B7_EachTowerFiresInItsStyleAndKills(string tower, string shot, string death)
+        {
+            string output = new Game("Diamond=500").Play(Game.Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;" +
+                "tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;wait 30");
+            Assert.Contains("sound: " + shot, output);
+            Assert.Contains("sound: " + death, output);
+        }
+
+        [Fact]
+        public void B7_ATowerTakesOnlyTheEnemiesItsAttackTypeAllows()
+        {
+            string output = new Game("Diamond=500").Play(Game.Level1 + "click Hammer/Locked/Buy;click HammerIcon;wait 1.2;click Start;" +
+                "tap Spot2;wait 0.1;click Slot1/Hammer/Button;wait 30;show");
+            Assert.Contains("sound: orcDeath", output);
+            Assert.DoesNotContain("dragonDeath", output);
+            Assert.Contains("enemy Enemy/Dragon(Clone)", Game.Shows(output)[0]);
+        }
+
+        [Fact]
+        public void B7_TheCrystalsStreamSlowsTheEnemy()
+        {
+            string Dragon(string tower) => Regex.Match(new Game("Diamond=500").Play(Game.Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;" +
+                "tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;wait 30;show"), @"Dragon\(Clone\) \((-?[\d.]+),").Groups[1].Value;
+            Assert.True(float.Parse(Dragon("Crystal")) < float.Parse(Dragon("Gatling")) - 2);
         }
 
         [Fact]
