@@ -59,6 +59,14 @@ namespace Tests
         }
 
         [Fact]
+        public void B7_FireArrowsBurnAWalkersHealth()
+        {
+            string output = new Game("Diamond=500").Play(Game.Level1 + "click Fire/Locked/Buy;click FireIcon;wait 1.2;click Start;" +
+                "tap Spot2;wait 0.1;click Slot1/Fire/Button;wait 22");
+            Assert.Contains("sound: orcDeath", output);
+        }
+
+        [Fact]
         public void B7_TheCrystalsStreamSlowsTheEnemy()
         {
             string Dragon(string tower) => Regex.Match(new Game("Diamond=500").Play(Game.Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;" +

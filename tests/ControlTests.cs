@@ -43,6 +43,15 @@ namespace Tests
         }
 
         [Fact]
+        public void T2_TheUpgradedRangeGrowsByItsOwnStepNotTheDamagesOne()
+        {
+            string output = new Game("Diamond=30").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;click CrossbowIcon;wait 1.2;click Start;" +
+                "tap Spot4;wait 0.1;click Slot1/Crossbow/Button;wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 24;show;wait 3;show");
+            Assert.DoesNotContain("crossbowShoot", output.Substring(0, output.IndexOf("-- show")));
+            Assert.Contains("crossbowShoot", output.Substring(output.IndexOf("-- show")));
+        }
+
+        [Fact]
         public void T3_SellingGivesTheMoneyBackAndABuildSpotAgain()
         {
             string[] shows = Game.Shows(new Game().Play(Game.Built + "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Sale;wait 0.5;show;tap TriggerTower(Clone);wait 0.1;show"));
