@@ -94,7 +94,7 @@ namespace Example
                 Console.WriteLine("log: " + go.name + " takes no taps");
                 return;
             }
-            var data = new PointerEventData { position = Input.mousePosition };
+            var data = new PointerEventData();
             Button button = go.GetComponent<Button>();
             if (button != null) Guard(button.onClick.Invoke, go.name);
             foreach (var h in go.GetComponents<IPointerClickHandler>()) Guard(() => h.OnPointerClick(data), go.name);

@@ -42,8 +42,7 @@ namespace Tests
         [InlineData("Hammer", "hammer", "orcDeath")]
         public void B7_EachTowerFiresInItsStyleAndKills(string tower, string shot, string death)
         {
-            string output = new Game("Diamond=500").Play(Game.Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;" +
-                "tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;wait 30");
+            string output = new Game("Diamond=500").Play(Game.BuiltWith(tower) + "wait 30");
             Assert.Contains("sound: " + shot, output);
             Assert.Contains("sound: " + death, output);
         }
@@ -51,8 +50,7 @@ namespace Tests
         [Fact]
         public void B7_ATowerTakesOnlyTheEnemiesItsAttackTypeAllows()
         {
-            string output = new Game("Diamond=500").Play(Game.Level1 + "click Hammer/Locked/Buy;click HammerIcon;wait 1.2;click Start;" +
-                "tap Spot2;wait 0.1;click Slot1/Hammer/Button;wait 30;show");
+            string output = new Game("Diamond=500").Play(Game.BuiltWith("Hammer") + "wait 30;show");
             Assert.Contains("sound: orcDeath", output);
             Assert.DoesNotContain("dragonDeath", output);
             Assert.Contains("enemy Enemy/Dragon(Clone)", Game.Shows(output)[0]);
@@ -61,16 +59,14 @@ namespace Tests
         [Fact]
         public void B7_FireArrowsBurnAWalkersHealth()
         {
-            string output = new Game("Diamond=500").Play(Game.Level1 + "click Fire/Locked/Buy;click FireIcon;wait 1.2;click Start;" +
-                "tap Spot2;wait 0.1;click Slot1/Fire/Button;wait 22");
+            string output = new Game("Diamond=500").Play(Game.BuiltWith("Fire") + "wait 22");
             Assert.Contains("sound: orcDeath", output);
         }
 
         [Fact]
         public void B7_TheCrystalsStreamSlowsTheEnemy()
         {
-            string Dragon(string tower) => Regex.Match(new Game("Diamond=500").Play(Game.Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;" +
-                "tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;wait 30;show"), @"Dragon\(Clone\) \((-?[\d.]+),").Groups[1].Value;
+            string Dragon(string tower) => Regex.Match(new Game("Diamond=500").Play(Game.BuiltWith(tower) + "wait 30;show"), @"Dragon\(Clone\) \((-?[\d.]+),").Groups[1].Value;
             Assert.True(float.Parse(Dragon("Crystal")) < float.Parse(Dragon("Gatling")) - 2);
         }
 

@@ -18,6 +18,12 @@ namespace Tests
         /// <summary>Started, and a crossbow built on the second spot.</summary>
         public const string Built = Started + "tap Spot2;wait 0.1;click Slot1/Crossbow/Button;";
 
+        /// <summary>Level 1 started with that tower bought and chosen, and built on the second spot.</summary>
+        public static string BuiltWith(string tower)
+        {
+            return Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;";
+        }
+
         public readonly string DataPath = Directory.CreateTempSubdirectory("td-").FullName;
 
         public Game(string prefs = "")

@@ -35,8 +35,6 @@ namespace PathologicalGames
 
         void OnDestroy() { PoolManager.Pools.Remove(this); }
 
-        public Transform Spawn(Transform prefab) { return Spawn(prefab.gameObject); }
-
         public Transform Spawn(GameObject prefab) { return Spawn(prefab, prefab.transform.localPosition, prefab.transform.localRotation); }
 
         public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot) { return Spawn(prefab.gameObject, pos, rot); }

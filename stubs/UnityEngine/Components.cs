@@ -42,7 +42,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
         public Transform transform { get { return collider.transform; } }
     }
 
@@ -130,7 +129,7 @@ namespace UnityEngine
                 if (d.HasValue && d.Value < best)
                 {
                     best = d.Value;
-                    hit = new RaycastHit { collider = c, distance = d.Value, point = ray.origin + ray.direction * d.Value };
+                    hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * d.Value };
                 }
             }
             return hit.collider != null;
@@ -206,8 +205,7 @@ namespace UnityEngine
         [NonSerialized] float time;
         [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        /// <summary>The clip playing now, or null.</summary>
-        public string playing { get { return current == null ? null : current.name; } }
+        string playing { get { return current == null ? null : current.name; } }
 
         public void Play(string stateName)
         {

@@ -104,7 +104,7 @@ namespace UnityEngine
 
         /// <summary>Calls a message method if the script has it; an exception is printed and the
         /// frame goes on, as Unity logs it.</summary>
-        public static void Call(Component c, string method, params object[] args)
+        internal static void Call(Component c, string method, params object[] args)
         {
             var m = c is MonoBehaviour ? FindMethod(c.GetType(), method) : null;
             if (m == null || m.GetParameters().Length != args.Length) return;
@@ -118,7 +118,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends the message to every script on the object.</summary>
-        public static void SendMessage(GameObject go, string method, params object[] args)
+        internal static void SendMessage(GameObject go, string method, params object[] args)
         {
             foreach (Component c in go.components.ToList()) Call(c, method, args);
         }
@@ -206,7 +206,7 @@ namespace UnityEngine
         /// <summary>Copies the original's whole hierarchy: serialized fields copied, references into
         /// the copied hierarchy pointed at the copies. With awake the copy wakes at once; the pools
         /// place it first and then activate it.</summary>
-        public static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation, bool awake) where T : Object
+        internal static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation, bool awake) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
