@@ -21,7 +21,11 @@ namespace Example
             cam.Add<CameraInit>();
             cam.Add<FrameRate>();
             cam.Add<LocalizationInit>();
-            Go("SaveOnLoad", null).Add<SaveOnLoad>(s => s.towers = new TowerUI[0]);
+            Go("SaveOnLoad", null).Add<SaveOnLoad>(s =>
+            {
+                s.towers = new TowerUI[0];
+                s.objsave.SelectedTower = new[] { "Crossbow", null, null, null };
+            });
             Catalog.Prices(null);
             Transform canvas = Go("Canvas", null).Add<Canvas>().transform;
             Label("Title", canvas, "", 640, 680).gameObject.Add<LocalizedText>(t => t.localizedKey = "menu_title");

@@ -90,23 +90,24 @@ namespace Tests
         }
 
         [Fact]
-        public void M9_ACardShowsItsInfoThenFliesIntoTheFirstFreeSlotAndBack()
+        public void M9_ASavedPickIsRestoredAndACardShowsItsInfoThenFliesIntoTheFirstFreeSlotAndBack()
         {
-            string[] shows = Game.Shows(new Game().Play(
-                "click Cannon;wait 0.1;show;click Info/Cannon/Select;click Crossbow;click Info/Crossbow/Select;wait 3;show;click Cannon;wait 3;show"));
+            string[] shows = Game.Shows(new Game().Play("click Cannon;wait 0.1;show;click Info/Cannon/Select;wait 3;show;click Crossbow;click Cannon;wait 3;show"));
             Assert.Contains("Canvas/Info/Cannon/Text: Пушка: бьёт по площади", shows[0]);
-            Assert.Contains("Canvas/Cards/Slot1/Box/Cannon/Price: 100", shows[1]);
-            Assert.Contains("Canvas/Cards/Slot2/Box/Crossbow/Price: 70", shows[1]);
+            Assert.Contains("Canvas/Cards/Slot1/Box/Crossbow/Price: 70", shows[1]);
+            Assert.Contains("Canvas/Cards/Slot2/Box/Cannon/Price: 100", shows[1]);
+            Assert.Contains("Canvas/Cards/CrossbowHome/Crossbow/Price: 70", shows[2]);
             Assert.Contains("Canvas/Cards/CannonHome/Cannon/Price: 100", shows[2]);
         }
 
         [Fact]
-        public void M9_NoCardGoesIntoAClosedSlot()
+        public void M9_NoCardGoesIntoAClosedSlotUntilItIsOpened()
         {
-            string show = Game.Shows(new Game().Play(
-                "click Cannon;click Info/Cannon/Select;click Crossbow;click Info/Crossbow/Select;click Acid;click Info/Acid/Select;wait 3;show"))[0];
-            Assert.DoesNotContain("Slot3/Box", show);
-            Assert.Contains("Canvas/Cards/AcidHome/Acid/Price: 80", show);
+            string[] shows = Game.Shows(new Game().Play("click Cannon;click Info/Cannon/Select;click Acid;click Info/Acid/Select;wait 3;show;" +
+                "click Slot3/Open;click Laser;click Info/Laser/Select;wait 3;show"));
+            Assert.DoesNotContain("Slot3/Box", shows[0]);
+            Assert.Contains("Canvas/Cards/AcidHome/Acid/Price: 80", shows[0]);
+            Assert.Contains("Canvas/Cards/Slot3/Box/Laser/Price: 120", shows[1]);
         }
 
         [Fact]
