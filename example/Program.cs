@@ -91,7 +91,7 @@ namespace Example
             Graphic graphic = go.GetComponent<Graphic>();
             if (graphic != null && !graphic.raycastTarget)
             {
-                Console.WriteLine("log: " + go.name + " takes no taps");
+                Console.WriteLine("host: " + go.name + " takes no taps");
                 return;
             }
             var data = new PointerEventData();

@@ -24,7 +24,15 @@ namespace Tests
             return Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;";
         }
 
-        public readonly string DataPath = Directory.CreateTempSubdirectory("td-").FullName;
+        static readonly string Root = Path.Combine(Path.GetTempPath(), "tower-defence-tests");
+
+        /// <summary>The save folders of the last run are removed when a run begins.</summary>
+        static Game()
+        {
+            if (Directory.Exists(Root)) Directory.Delete(Root, true);
+        }
+
+        public readonly string DataPath = Directory.CreateDirectory(Path.Combine(Root, Path.GetRandomFileName())).FullName;
 
         public Game(string prefs = "")
         {

@@ -11,7 +11,7 @@ namespace Tests
             var game = new Game();
             string output = game.Play(Game.Level1 + "click Start;wait 0.1;show;click CrossbowIcon;wait 1.2;show;click Start;wait 2;show;tap Spot1;wait 0.1;show");
             string[] shows = Game.Shows(output);
-            Assert.Contains("log: Start takes no taps", output);
+            Assert.Contains("host: Start takes no taps", output);
             Assert.DoesNotContain("Start/Shining", shows[0]);
             Assert.Contains("Canvas/Darcker/Start/Shining: ready", shows[1]);
             Assert.DoesNotContain("Darcker", shows[2]);

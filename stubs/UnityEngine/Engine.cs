@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -17,26 +16,24 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static bool loading;
         static readonly List<Object> toDestroy = new List<Object>();
-        static readonly Dictionary<object, Action<Component>> builders = new Dictionary<object, Action<Component>>();
+        static readonly Dictionary<object, Action> builders = new Dictionary<object, Action>();
         static object sceneToLoad;
         static int frame;
-
-        /// <summary>Where Debug.Log and the stand-ins' lines are printed.</summary>
-        public static TextWriter Output = Console.Out;
 
         /// <summary>The GUI.Label texts drawn in the last frame.</summary>
         public static readonly List<string> Labels = new List<string>();
 
-        public static void Print(string line) { Output.WriteLine(line); }
+        /// <summary>Prints a line of Debug.Log or of a stand-in.</summary>
+        public static void Print(string line) { Console.WriteLine(line); }
 
         /// <summary>Registers the builder of a scene, by build index or by name.</summary>
-        public static void AddScene(object key, Action builder) { builders[key] = _ => builder(); }
+        public static void AddScene(object key, Action builder) { builders[key] = builder; }
 
         public static void LoadScene(object key)
         {
             foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) DestroyNow(go);
             loading = true;
-            try { builders[key](null); }
+            try { builders[key](); }
             finally { loading = false; }
             foreach (GameObject go in objects.ToList())
                 if (go.activeInHierarchy) foreach (Component c in go.components.ToList()) Wake(c);
