@@ -50,10 +50,10 @@ namespace Example
             GameObject sound = Go("Sound", canvas, 120, 660);
             Music soundOverlay = sound.Add<Music>();
             SoundChange soundChange = sound.Add<SoundChange>();
-            soundOverlay.off = Button("SoundOff", sound.transform, 0, 0, soundChange.soundOn, () => soundOverlay.off.SetActive(false));
+            soundOverlay.off = Button("SoundOff", sound.transform, 0, 0, () => soundOverlay.off.SetActive(false), soundChange.soundOn);
             Label("Text", soundOverlay.off.transform, "sound off");
             soundOverlay.off.SetActive(false);
-            Button("Switch", sound.transform, 0, 0, soundChange.soundOff, () => soundOverlay.off.SetActive(true));
+            Button("Switch", sound.transform, 0, 0, () => soundOverlay.off.SetActive(true), soundChange.soundOff);
             WatchAdForDiamonds ad = Go("Ads", canvas).Add<WatchAdForDiamonds>();
             Button("WatchAd", canvas, 1100, 620, ad.Click);
             Exit exit = Go("ExitGame", canvas).Add<Exit>();
