@@ -289,7 +289,7 @@ namespace Example
             return go;
         }
 
-        /// <summary>The waves of a level: each later level sends one more.</summary>
+        /// <summary>The waves of a level: two in the first, three in the others.</summary>
         static void Waves(Transform markers, int index, PathManager path)
         {
             GameObject orc = EnemyPrefab("Orc", Enemy.EnemyType.Walk, DeathEnemy.TypeEnemy.orc, 100, 10, 10, 4);
@@ -298,7 +298,7 @@ namespace Example
             var orders = new[] { new[] { orc, orc, dragon }, new[] { orc, catapult, dragon, orc }, new[] { catapult, dragon, orc, dragon } };
             Vector3 start = PathPoints[0];
             Transform spawn = Go("Spawn", null, start.x, start.y, start.z).transform;
-            for (int i = 0; i < index + 1; i++)
+            for (int i = 0; i < Math.Min(index + 1, orders.Length); i++)
             {
                 GameObject marker = Marker(markers, "Marker" + (i + 1));
                 Wave wave = Go("Wave" + (i + 1), null).Add<Wave>(w =>

@@ -31,6 +31,11 @@ namespace UnityEngine
 
         public static void LoadScene(object key)
         {
+            if (!builders.ContainsKey(key))
+            {
+                Print("error: scene " + key + " is not in the build");
+                return;
+            }
             foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) DestroyNow(go);
             loading = true;
             try { builders[key](); }
