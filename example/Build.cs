@@ -56,11 +56,9 @@ namespace Example
             return go;
         }
 
-        public static Animator Clips(this GameObject go, params AnimationClip[] clips)
+        public static void Clips(this GameObject go, params AnimationClip[] clips)
         {
-            Animator a = go.GetComponent<Animator>() ?? go.Add<Animator>();
-            a.clips.AddRange(clips);
-            return a;
+            (go.GetComponent<Animator>() ?? go.Add<Animator>()).clips.AddRange(clips);
         }
     }
 }

@@ -17,10 +17,9 @@ namespace Example
         /// <summary>Upgrades of a tower in battle and of its level in the loadout go up to 3.</summary>
         public const int MaxLevel = 3;
 
-        public static GameObject Prices(Transform parent)
+        public static void Prices()
         {
-            GameObject go = Build.Go("PriceManager", parent);
-            PriceManager pm = go.Add<PriceManager>();
+            PriceManager pm = Build.Go("PriceManager", null).Add<PriceManager>();
             foreach (var t in Towers)
                 typeof(PriceManager).GetField(t.kind).SetValue(pm, new PriceManager.price
                 {
@@ -29,7 +28,6 @@ namespace Example
                     priceUpgrade = new[] { t.buy, t.buy * 3 / 2, t.buy * 2, 0 },
                     priceUpgradeUnlock = new[] { t.unlock + 10, t.unlock + 20, t.unlock + 40, 0 },
                 });
-            return go;
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Example
             cam.Add<CameraMove>();
             cam.Add<Audio>();
             Go("SaveOnLoad", null).Add<SaveOnLoad>();
-            Catalog.Prices(null);
+            Catalog.Prices();
             Go("Level", null).Add<lvl>(l => { l.LevelIndex = index; l.loading = loading; l.money = 200; });
 
             // The world.
@@ -71,9 +71,8 @@ namespace Example
             tree.Add<BoxCollider>(b => { b.size = new Vector3(2, 4, 2); b.center = new Vector3(0, 2, 0); });
             tree.Clips(new AnimationClip("Click", 0.5f));
             tree.Add<TapObject>();
-            GameObject spot = BuildSpot(Prefabs, Vector3.zero);
-            GameObject[] spots = Spots.Select((p, i) => BuildSpot(null, p)).ToArray();
-            for (int i = 0; i < spots.Length; i++) spots[i].name = "Spot" + (i + 1);
+            GameObject spot = BuildSpot(Prefabs, "TriggerTower", Vector3.zero);
+            GameObject[] spots = Spots.Select((p, i) => BuildSpot(null, "Spot" + (i + 1), p)).ToArray();
 
             // The controller: its managers reach each other with GetComponent.
             GameObject controller = Go("GameController", null);
@@ -104,9 +103,9 @@ namespace Example
             Hints(canvas, tutorial, spots[0].transform);
         }
 
-        static GameObject BuildSpot(Transform parent, Vector3 p)
+        static GameObject BuildSpot(Transform parent, string name, Vector3 p)
         {
-            GameObject go = Go("TriggerTower", parent, p.x, p.y, p.z, tag: "TriggerTower");
+            GameObject go = Go(name, parent, p.x, p.y, p.z, tag: "TriggerTower");
             go.Add<BoxCollider>(b => { b.size = new Vector3(2, 1, 2); b.center = new Vector3(0, 0.5f, 0); });
             go.Add<MeshRenderer>();
             go.Add<TowerBuild>();

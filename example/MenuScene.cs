@@ -26,7 +26,7 @@ namespace Example
                 s.towers = new TowerUI[0];
                 s.objsave.SelectedTower = new[] { "Crossbow", null, null, null };
             });
-            Catalog.Prices(null);
+            Catalog.Prices();
             Transform canvas = Go("Canvas", null).Add<Canvas>().transform;
             Label("Title", canvas, "", 640, 680).gameObject.Add<LocalizedText>(t => t.localizedKey = "menu_title");
             Label("Diamond", canvas, "", 1100, 680).gameObject.Add<Diamond>();

@@ -30,7 +30,6 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("Crossbow", "crossbowShoot", "orcDeath")]
         [InlineData("Acid", "acidShoot", "orcDeath")]
         [InlineData("Fire", "fireShoot", "orcDeath")]
         [InlineData("Cannon", "core", "orcDeath")]

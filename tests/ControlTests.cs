@@ -19,7 +19,7 @@ namespace Tests
         [Fact]
         public void T2_AnUpgradePaysAndPutsTheNextLevelInTheTowersPlace()
         {
-            string show = Game.Shows(new Game("Diamond=30").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;" + Game.Built.Substring(Game.Level1.Length) +
+            string show = Game.Shows(new Game("Diamond=30").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;" + Game.StartWithCrossbow + Game.BuildCrossbow +
                 "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 0.5;show;tap Crossbow2(Clone);wait 0.3;show"))[0];
             Assert.Contains("tower Tower/Crossbow2(Clone) (-5.0, 0.0, 5.0)", show);
             Assert.DoesNotContain("Crossbow1", show);
@@ -32,10 +32,10 @@ namespace Tests
             string atCap = Game.Shows(new Game().Play(Game.Built + "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 0.5;show"))[0];
             Assert.Contains("tower Tower/Crossbow1(Clone)", atCap);
             Assert.Contains("Money: 130", atCap);
-            string early = Game.Shows(new Game("Diamond=30").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;" + Game.Built.Substring(Game.Level1.Length) +
+            string early = Game.Shows(new Game("Diamond=30").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;" + Game.StartWithCrossbow + Game.BuildCrossbow +
                 "wait 0.5;tap Crossbow1(Clone);click Upgrade;wait 0.5;show"))[0];
             Assert.Contains("tower Tower/Crossbow1(Clone)", early);
-            string poor = Game.Shows(new Game("Diamond=100").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;click Crossbow/Unlock/Upgrade;" + Game.Built.Substring(Game.Level1.Length) +
+            string poor = Game.Shows(new Game("Diamond=100").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;click Crossbow/Unlock/Upgrade;" + Game.StartWithCrossbow + Game.BuildCrossbow +
                 "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 0.5;tap Crossbow2(Clone);wait 0.3;click Upgrade;wait 0.5;show"))[0];
             Assert.Contains("tower Tower/Crossbow2(Clone)", poor);
             Assert.Contains("Canvas/UI/CrossbowMenu(Clone)/Upgrade/CantUpgrade/Price: 105", poor);

@@ -12,11 +12,15 @@ namespace Tests
         /// <summary>From the menu into level 1, paused on the loadout.</summary>
         public const string Level1 = "click Level1/Unlocked;click Play;wait 0.1;";
 
-        /// <summary>Level 1 started with the crossbow in the first slot.</summary>
-        public const string Started = Level1 + "click CrossbowIcon;wait 1.2;click Start;";
+        /// <summary>The crossbow put into the first slot, then Start.</summary>
+        public const string StartWithCrossbow = "click CrossbowIcon;wait 1.2;click Start;";
 
-        /// <summary>Started, and a crossbow built on the second spot.</summary>
-        public const string Built = Started + "tap Spot2;wait 0.1;click Slot1/Crossbow/Button;";
+        /// <summary>A crossbow built on the second spot.</summary>
+        public const string BuildCrossbow = "tap Spot2;wait 0.1;click Slot1/Crossbow/Button;";
+
+        /// <summary>Level 1 started with the crossbow, and with it built.</summary>
+        public const string Started = Level1 + StartWithCrossbow;
+        public const string Built = Started + BuildCrossbow;
 
         /// <summary>Level 1 started with that tower bought and chosen, and built on the second spot.</summary>
         public static string BuiltWith(string tower)
