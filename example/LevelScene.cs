@@ -190,8 +190,9 @@ namespace Example
                     tower.LineRender = Beam("Bullets", go.transform);
                     break;
                 case Tower.TowerType.Hammer:
-                    tower.Hammer = Go("Hammer", Go("Pivot", go.transform).transform, 0, 1, s.range / 2);
-                    tower.Hammer.Clips(new AnimationClip("attack", 1, true, ("Particle", 0.5f)));
+                    tower.Hammer = Go("Hammer", Go("Pivot", go.transform).transform, 0, 5, s.range / 2);
+                    tower.Hammer.Clips(new AnimationClip("attack", 1, true, ("Strike", 0.5f), ("Particle", 0.5f), ("Lift", 0.9f)));
+                    tower.Hammer.Add<HammerSwing>();
                     tower.Hammer.Add<SphereCollider>(c => { c.radius = s.range / 2; c.isTrigger = true; });
                     tower.Hammer.Add<HammerTrigger>(h => { h.particle = Effect("HammerEffect", 0.5f); h.point = tower.Hammer.transform; });
                     break;

@@ -78,7 +78,7 @@ public class Arrow : MonoBehaviour
                             // Fly targets are a child transform; their Enemy component sits on the
                             // parent.
                             Target.parent.GetComponent<Enemy>().health -= (int)damage_;
-                            CheackHealth(Target.gameObject);
+                            CheackHealth(Target.parent.gameObject);
                             break;
                     }
 
@@ -131,7 +131,7 @@ public class Arrow : MonoBehaviour
 
                         case Enemy.EnemyType.Fly:
                             Target.parent.GetComponent<Enemy>().health -= (int)damage_;
-                            CheackHealth(Target.gameObject);
+                            CheackHealth(Target.parent.gameObject);
                             break;
                     }
 

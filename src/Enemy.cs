@@ -92,25 +92,21 @@ public class Enemy : MonoBehaviour
     void Update()
     {
         // Health at or below 0 also marks death here, so damage from any source ends in the same
-        // path.
-        if (health <= 0)
-        {
-            dead = true;
-        }
-
-        if (dead)
+        // path: a death no hit has handled yet goes through DeadEnemy before it is marked.
+        if (dead || health <= 0)
         {
             // delete is set by DestInWave once the wave removal succeeds; until then this block
             // runs every frame.
             if (!delete)
             {
                 int i = EnemyManager.enemyManager.Enemy.IndexOf(gameObject);
-                if (i != -1)
+                if (i != -1 && !willBeKilled)
                 {
                     EnemyManager.enemyManager.DeadEnemy(i);
                 }
                 DestInWave();
             }
+            dead = true;
 
             switch (type)
             {

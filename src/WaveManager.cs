@@ -23,6 +23,7 @@ public class WaveManager : MonoBehaviour
     public int wavepassed;
     private bool waveActived;
     private Wave actived;
+    private IEnumerator nextWave;
     public bool EndGame;
 
     private bool soundFight = true;
@@ -52,7 +53,8 @@ public class WaveManager : MonoBehaviour
             {
                 if (item.waves.idWave == curentWave)
                 {
-                  StartCoroutine(timeNextWave(item.waves.startTime, item));
+                  nextWave = timeNextWave(item.waves.startTime, item);
+                  StartCoroutine(nextWave);
                   actived = item;
                 }
 
@@ -75,7 +77,7 @@ public class WaveManager : MonoBehaviour
         if (ActivWaves.Count == 0 && waveActived==true && wavepassed !=0)
         {
             Debug.Log("Stop cor");
-            StopCoroutine("timeNextWave");
+            StopCoroutine(nextWave);
             StartWave(actived);
         }
     }

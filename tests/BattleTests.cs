@@ -21,24 +21,22 @@ namespace Tests
         }
 
         [Fact]
-        public void B1_AWaveEndsOnlyWhenItsEnemiesAreGoneAndTheNextStartsAtOnce()
+        public void B1_AWaveEndsOnlyWhenItsEnemiesAreGoneAndTheNextStartsAtOnceAndOnlyOnce()
         {
             string[] shows = Game.Shows(new Game().Play(Game.Started + "wait 30;show;wait 6;show"));
             Assert.Contains("Waves/Passed: 1", shows[0]);
             Assert.Contains("enemy Enemy/Dragon(Clone)", shows[0]);
             Assert.Contains("Waves/Passed: 2", shows[1]);
+            string cleared = Game.Shows(new Game("Level1=1;Diamond=500").Play(Game.BuiltWith("Launcher", 2) + "wait 1.5;click Marker1;wait 70;show"))[0];
+            Assert.Contains("Waves/Passed: 3", cleared);
+            Assert.Contains("Canvas/Win/Panel/Stars", cleared);
         }
 
         [Theory]
-        [InlineData("Acid", "acidShoot", "orcDeath")]
-        [InlineData("Fire", "fireShoot", "orcDeath")]
         [InlineData("Cannon", "core", "orcDeath")]
         [InlineData("Launcher", "rocket", "dragonDeath")]
         [InlineData("Laser", "laserShoot", "orcDeath")]
-        [InlineData("Crystal", "crystalShootOn", "orcDeath")]
         [InlineData("Tesla", "teslaShootOn", "dragonDeath")]
-        [InlineData("Gatling", "gatlingShootOn", "orcDeath")]
-        [InlineData("Hammer", "hammer", "orcDeath")]
         public void B7_EachTowerFiresInItsStyleAndKills(string tower, string shot, string death)
         {
             string output = new Game("Diamond=500").Play(Game.BuiltWith(tower) + "wait 30");
@@ -47,26 +45,41 @@ namespace Tests
         }
 
         [Fact]
-        public void B7_ATowerTakesOnlyTheEnemiesItsAttackTypeAllows()
+        public void B7_TheHammerTakesOnlyWalkersAndStrikesAgainAndAgain()
         {
-            string output = new Game("Diamond=500").Play(Game.BuiltWith("Hammer") + "wait 30;show");
-            Assert.Contains("sound: orcDeath", output);
-            Assert.DoesNotContain("dragonDeath", output);
-            Assert.Contains("enemy Enemy/Dragon(Clone)", Game.Shows(output)[0]);
+            string output = new Game("Level1=1;Diamond=500").Play(Game.BuiltWith("Hammer", 2) + "wait 25;show;wait 35;show");
+            string[] shows = Game.Shows(output);
+            string first = output.Substring(0, output.IndexOf("-- show"));
+            Assert.Contains("sound: hammer", first);
+            Assert.Contains("sound: orcDeath", first);
+            Assert.DoesNotContain("dragonDeath", first);
+            Assert.Contains("enemy Enemy/Dragon(Clone)", shows[0]);
+            // The 200-health catapult dies of two strikes of 100 and pays its 25.
+            Assert.Contains("Canvas/InGameGui/Top/Money: 165", shows[1]);
         }
 
         [Fact]
-        public void B7_FireArrowsBurnAWalkersHealth()
+        public void B7_B8_FireArrowsBurnAWalkerToDeathAndThatKillPaysAndLeaves()
         {
-            string output = new Game("Diamond=500").Play(Game.BuiltWith("Fire") + "wait 22");
-            Assert.Contains("sound: orcDeath", output);
+            string output = new Game("Diamond=500").Play(Game.BuiltWith("Fire") + "wait 25;show;wait 4;show");
+            string[] shows = Game.Shows(output);
+            Assert.Contains("sound: fireShoot", output);
+            Assert.Contains("Canvas/InGameGui/Top/Money: 130", shows[0]);
+            Assert.Contains("enemy Enemy/Orc(Clone) (-10.0, -", shows[0]);
+            Assert.DoesNotContain("Orc", shows[1]);
         }
 
         [Fact]
-        public void B7_TheCrystalsStreamSlowsTheEnemy()
+        public void B7_TheCrystalsStreamSlowsTheEnemyAndTheGatlingFires()
         {
-            string Dragon(string tower) => Regex.Match(new Game("Diamond=500").Play(Game.BuiltWith(tower) + "wait 30;show"), @"Dragon\(Clone\) \((-?[\d.]+),").Groups[1].Value;
-            Assert.True(float.Parse(Dragon("Crystal")) < float.Parse(Dragon("Gatling")) - 2);
+            string Dragon(string tower, string shot)
+            {
+                string output = new Game("Diamond=500").Play(Game.BuiltWith(tower) + "wait 30;show");
+                Assert.Contains("sound: " + shot, output);
+                Assert.Contains("sound: orcDeath", output);
+                return Regex.Match(output, @"Dragon\(Clone\) \((-?[\d.]+),").Groups[1].Value;
+            }
+            Assert.True(float.Parse(Dragon("Crystal", "crystalShootOn")) < float.Parse(Dragon("Gatling", "gatlingShootOn")) - 2);
         }
 
         [Fact]

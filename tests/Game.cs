@@ -22,10 +22,10 @@ namespace Tests
         public const string Started = Level1 + StartWithCrossbow;
         public const string Built = Started + BuildCrossbow;
 
-        /// <summary>Level 1 started with that tower bought and chosen, and built on the second spot.</summary>
-        public static string BuiltWith(string tower)
+        /// <summary>A level (1 unless given) started with that tower bought and chosen, and built on the second spot.</summary>
+        public static string BuiltWith(string tower, int level = 1)
         {
-            return Level1 + "click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;";
+            return "click Level" + level + "/Unlocked;click Play;wait 0.1;click " + tower + "/Locked/Buy;click " + tower + "Icon;wait 1.2;click Start;tap Spot2;wait 0.1;click Slot1/" + tower + "/Button;";
         }
 
         static readonly string Root = Path.Combine(Path.GetTempPath(), "tower-defence-tests");
