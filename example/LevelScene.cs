@@ -49,7 +49,8 @@ namespace Example
             Transform canvas = Go("Canvas", null, tag: "ConvasInGame").Add<Canvas>().transform;
             Go("Floating", canvas);
             Go("MovePosotion", canvas, 1100, 680, tag: "MovePosotion");
-            GameObject loading = Label("Loading", canvas, "loading".Localize(), active: false).gameObject;
+            GameObject loading = Label("Loading", canvas, active: false).gameObject;
+            loading.Add<LocalizedText>(t => t.localizedKey = "loading");
             GameObject cam = Go("Main Camera", null, 0, 50, 0, tag: "MainCamera");
             cam.Add<Camera>(c => c.orthographicSize = 20);
             cam.Add<BitBenderGames.TouchInputController>();
@@ -94,7 +95,7 @@ namespace Example
             GameObject uiPool = Go("UI", canvas);
             uiPool.Add<SpawnPool>(p => p.poolName = "UI");
             GameObject exitButton = Go("Button_exit", uiPool.transform);
-            exitButton.Add<Image>(i => i.color = new Color(0, 0, 0, 0));
+            exitButton.Add<Image>();
             exitButton.Add<Button>().onClick.AddListener(exitButton.Add<Button_Exit>().ClickBtn);
 
             Hud(canvas, index, path);
@@ -353,7 +354,6 @@ namespace Example
             });
             meteor.Add<Button>().onClick.AddListener(area.DamageAreaButton);
             area.damageArea_btn = Button("Target", canvas, 640, 360, area.ClickOn);
-            area.damageArea_btn.GetComponent<Image>().color = new Color(0, 0, 0, 0);
             area.damageArea_btn.SetActive(false);
             GameObject slow = Spell(spells, "Slow", out image, out timer);
             EnemyLow low = slow.Add<EnemyLow>(e => { e.timeSpeed.Speed = 1; e.timeSpeed.time = 5; e.timeSpeed.timeRestart = 15; e.timeSpeed.image = image; e.timer = timer; });

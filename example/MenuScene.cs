@@ -21,11 +21,7 @@ namespace Example
             cam.Add<CameraInit>();
             cam.Add<FrameRate>();
             cam.Add<LocalizationInit>();
-            Go("SaveOnLoad", null).Add<SaveOnLoad>(s =>
-            {
-                s.towers = new TowerUI[0];
-                s.objsave.SelectedTower = new[] { "Crossbow", null, null, null };
-            });
+            Go("SaveOnLoad", null).Add<SaveOnLoad>();
             Catalog.Prices();
             Transform canvas = Go("Canvas", null).Add<Canvas>().transform;
             Label("Title", canvas, "", 640, 680).gameObject.Add<LocalizedText>(t => t.localizedKey = "menu_title");
@@ -127,7 +123,6 @@ namespace Example
                 Label("Unlock", row, "unlocked", active: false);
                 GameObject box = Go("Upgrades", row);
                 UpgradeOnBox upgrades = box.Add<UpgradeOnBox>(u => u.towerType = (UpgradeOnBox.TowerType)Enum.Parse(typeof(UpgradeOnBox.TowerType), t.kind));
-                upgrades.upgrades = new System.Collections.Generic.List<GameObject>();
                 for (int s = 0; s < Catalog.MaxLevel; s++)
                 {
                     GameObject step = Go("Step" + (s + 1), box.transform);

@@ -31,7 +31,11 @@ public class Sound : MonoBehaviour
     public static void SoundChange(bool offset)
     {
         soundChange = offset;
-        TowerManager.Instance.setSound(offset);
+        // The menu has no TowerManager: the towers get the setting only in a level.
+        if (TowerManager.Instance != null)
+        {
+            TowerManager.Instance.setSound(offset);
+        }
     }
 
 

@@ -101,15 +101,17 @@ namespace Tests
         }
 
         [Fact]
-        public void S4_S6_PauseStopsTimeAndTheEffectsUntilResumedAndSoundCanBeSwitchedOff()
+        public void S4_S6_PauseStopsTimeAndTheEffectsUntilResumedAndSoundCanBeSwitchedOffAndOn()
         {
-            string output = new Game().Play(Game.Built + "wait 14;click Pause;wait 0.1;show;wait 1;show;click Resume;wait 1;show;click Pause;click SoundOff;click Resume;wait 10");
+            string output = new Game().Play(Game.Built + "wait 14;click Pause;wait 0.1;show;wait 1;show;click Resume;wait 1;show;click Pause;click SoundOff;click Resume;wait 3;show;" +
+                "click Pause;click SoundOn;click Resume;wait 3");
             string[] shows = Game.Shows(output);
             Assert.Contains("Canvas/PauseMenu/Text: pause", shows[0]);
             Assert.Equal(OrcX(shows[0]), OrcX(shows[1]));
             Assert.Equal(4, OrcX(shows[2]) - OrcX(shows[1]), 1);
             Assert.EndsWith("sound: value sfxState = 0", output.Substring(0, output.IndexOf("-- show")).Trim());
-            Assert.DoesNotContain("sound: crossbowShoot", output.Substring(output.LastIndexOf("-- show")));
+            Assert.DoesNotContain("sound: crossbowShoot", output.Split("-- show")[3]);
+            Assert.Contains("sound: crossbowShoot", output.Split("-- show")[4]);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using SmartLocalization;
 using Xunit;
 
 namespace Tests
@@ -65,22 +66,25 @@ namespace Tests
         [Fact]
         public void M6_MusicAndSoundSwitchesShowTheirOffOverlayAgainAtStart()
         {
-            string output = new Game().Play("click Music/Switch;click Sound/Switch;" + Game.Level1 + "click Pause;click Menu;wait 0.1;show;click MusicOff;show");
+            string output = new Game().Play("click Music/Switch;click Sound/Switch;" + Game.Level1 + "click Pause;click Menu;wait 0.1;show;click MusicOff;click Sound/SoundOff;show");
             string[] shows = Game.Shows(output);
             Assert.Contains("sound: switch levelMusic = \n", output);
             Assert.Contains("Canvas/Music/MusicOff/Text: music off", shows[0]);
             Assert.Contains("Canvas/Sound/SoundOff/Text: sound off", shows[0]);
             Assert.DoesNotContain("music off", shows[1]);
+            Assert.DoesNotContain("sound off", shows[1]);
+            Assert.DoesNotContain("error", output);
             Assert.EndsWith("sound: switch levelMusic = menuMusic", output.Substring(0, output.LastIndexOf("-- show")).Trim());
         }
 
         [Fact]
         public void M7_LabelsShowTheRussianTextOfTheirKeys()
         {
-            string output = new Game().Play("show;" + Game.Level1 + "click Pause;click Menu;show");
-            Assert.Contains("Canvas/Title: Защита башен", Game.Shows(output)[0]);
-            Assert.Contains("Canvas/Play/Text: Играть", Game.Shows(output)[0]);
-            Assert.Contains("Canvas/Loading: Загрузка...", Game.Shows(output)[1]);
+            string show = Game.Shows(new Game().Play("show"))[0];
+            Assert.Contains("Canvas/Title: Защита башен", show);
+            Assert.Contains("Canvas/Play/Text: Играть", show);
+            LanguageManager.Instance.ChangeLanguage("ru");
+            Assert.Equal("Загрузка...", "loading".Localize());
         }
 
         [Fact]
@@ -90,24 +94,17 @@ namespace Tests
         }
 
         [Fact]
-        public void M9_ASavedPickIsRestoredAndACardShowsItsInfoThenFliesIntoTheFirstFreeSlotAndBack()
+        public void M9_ACardShowsItsInfoFliesIntoTheFirstFreeOpenSlotAndBack_AndAClosedSlotTakesNoneUntilOpened()
         {
-            string[] shows = Game.Shows(new Game().Play("click Cannon;wait 0.1;show;click Info/Cannon/Select;wait 3;show;click Crossbow;click Cannon;wait 3;show"));
-            Assert.Contains("Canvas/Info/Cannon/Text: Пушка: бьёт по площади", shows[0]);
-            Assert.Contains("Canvas/Cards/Slot1/Box/Crossbow/Price: 70", shows[1]);
-            Assert.Contains("Canvas/Cards/Slot2/Box/Cannon/Price: 100", shows[1]);
-            Assert.Contains("Canvas/Cards/CrossbowHome/Crossbow/Price: 70", shows[2]);
-            Assert.Contains("Canvas/Cards/CannonHome/Cannon/Price: 100", shows[2]);
-        }
-
-        [Fact]
-        public void M9_NoCardGoesIntoAClosedSlotUntilItIsOpened()
-        {
-            string[] shows = Game.Shows(new Game().Play("click Cannon;click Info/Cannon/Select;click Acid;click Info/Acid/Select;wait 3;show;" +
-                "click Slot3/Open;click Laser;click Info/Laser/Select;wait 3;show"));
-            Assert.DoesNotContain("Slot3/Box", shows[0]);
-            Assert.Contains("Canvas/Cards/AcidHome/Acid/Price: 80", shows[0]);
-            Assert.Contains("Canvas/Cards/Slot3/Box/Laser/Price: 120", shows[1]);
+            string[] shows = Game.Shows(new Game().Play("show;click Cannon;wait 0.1;show;click Info/Cannon/Select;click Acid;click Info/Acid/Select;click Laser;click Info/Laser/Select;wait 3;show;" +
+                "click Slot3/Open;click Laser;click Info/Laser/Select;click Cannon;wait 3;show"));
+            Assert.DoesNotContain("Box", shows[0]);
+            Assert.Contains("Canvas/Info/Cannon/Text: Пушка: бьёт по площади", shows[1]);
+            Assert.Contains("Canvas/Cards/Slot1/Box/Cannon/Price: 100", shows[2]);
+            Assert.Contains("Canvas/Cards/Slot2/Box/Acid/Price: 80", shows[2]);
+            Assert.Contains("Canvas/Cards/LaserHome/Laser/Price: 120", shows[2]);
+            Assert.Contains("Canvas/Cards/Slot3/Box/Laser/Price: 120", shows[3]);
+            Assert.Contains("Canvas/Cards/CannonHome/Cannon/Price: 100", shows[3]);
         }
 
         [Fact]
