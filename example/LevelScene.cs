@@ -218,7 +218,6 @@ namespace Example
                 a.speed = 6;
                 a.typeTower = Parse<TowerUpgrade.TowerType>(kind);
                 a.fire = kind == "fire";
-                a.acid = kind == "acid";
                 a.damageRadius = 20;
             });
             if (kind == "cannon" || kind == "rocket")

@@ -7,11 +7,7 @@ public static class AkSoundEngine
 {
     static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
-    public static uint PostEvent(string eventName, GameObject gameObject)
-    {
-        Engine.Print("sound: " + eventName);
-        return 1;
-    }
+    public static void PostEvent(string eventName, GameObject gameObject) { Engine.Print("sound: " + eventName); }
 
     public static void SetSwitch(string switchGroup, string switchState, GameObject gameObject) { Set("switch " + switchGroup, switchState); }
 

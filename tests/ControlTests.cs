@@ -94,10 +94,13 @@ namespace Tests
         [Fact]
         public void S3_TheBoostRaisesEveryTowersRateForItsTime()
         {
-            string output = new Game().Play(Game.Built + "wait 0.5;click Boost;click Boost;wait 4;show;wait 2;show");
-            Assert.Single(Regex.Matches(output, "TowerBoostOn"));
-            Assert.DoesNotContain("TowerBoostOff", output.Substring(0, output.IndexOf("-- show")));
-            Assert.Contains("sound: TowerBoostOff", output);
+            string[] parts = new Game().Play(Game.Built + "wait 16;click Boost;click Boost;wait 4;show;wait 1.5;show;wait 1;show").Split("-- show");
+            int Shots(string part) => Regex.Matches(part, "sound: crossbowShoot").Count;
+            Assert.Single(Regex.Matches(parts[0], "TowerBoostOn"));
+            // Unboosted, the crossbow fires once a second.
+            Assert.True(Shots(parts[0]) > 4);
+            Assert.Contains("sound: TowerBoostOff", parts[1]);
+            Assert.Equal(1, Shots(parts[2]));
         }
 
         [Fact]

@@ -66,13 +66,12 @@ namespace Tests
         {
             var game = new Game("Diamond=500");
             string output = game.Play(Game.Level1 + "click Cannon/Locked/Buy;click Crossbow/Unlock/Upgrade;click Crossbow/Unlock/Upgrade;click Crossbow/Unlock/Upgrade;" +
-                Game.StartWithCrossbow + Game.BuildCrossbow + "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 0.5;tap Crossbow2(Clone);wait 0.3;click Sale;wait 0.5;click Boost");
+                Game.StartWithCrossbow + Game.BuildCrossbow + "wait 0.5;click Boost;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 0.5;tap Crossbow2(Clone);wait 0.3;click Sale;wait 0.5");
             string prefs = File.ReadAllText(Path.Combine(game.DataPath, "PlayerPrefs.txt"));
-            foreach (string counter in new[] { "countBuild=1", "countUpgrade=1", "countSellTowers=1", "countTowersUnlock=1", "firstUpgrade=1", "countUpgradeTowers=1" })
+            foreach (string counter in new[] { "countBuild=1", "countUpgrade=1", "countSellTowers=1", "countSpells=1", "countTowersUnlock=1", "firstUpgrade=1", "countUpgradeTowers=1" })
                 Assert.Contains(counter, prefs);
             Assert.Contains("log: FirstUnlock", output);
             Assert.Contains("log: FirstUpgradeMax", output);
-            Assert.DoesNotContain("countSpells", prefs);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Tests
             Assert.DoesNotContain("Level3/Unlocked", shows[0]);
             Assert.Contains("Canvas/Levels/Level2/Unlocked/Chosen: chosen", shows[1]);
             Assert.Contains("Canvas/Loading/Panel/Text", shows[1]);
-            Assert.Contains("Canvas/InGameGui/Top/Waves/Total: 3", shows[2]);
+            Assert.Contains("Canvas/Darcker/Diamond", shows[2]);
         }
 
         [Fact]

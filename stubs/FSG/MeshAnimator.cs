@@ -1,12 +1,11 @@
-// Stand-in for the FSG MeshAnimator plug-in: the animation asked for and its speed are kept; no
-// mesh is drawn.
+// Stand-in for the FSG MeshAnimator plug-in: its speed is kept; no animation plays and no mesh is
+// drawn.
 namespace FSG.MeshAnimator
 {
     public class MeshAnimator : UnityEngine.MonoBehaviour
     {
         public float speed = 1;
-        public int currentAnimation;
 
-        public void Play(int index) { currentAnimation = index; }
+        public void Play(int index) { }
     }
 }

@@ -8,21 +8,7 @@ namespace PathologicalGames
 {
     public static class PoolManager
     {
-        public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
-    }
-
-    public class SpawnPoolsDict
-    {
-        readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
-
-        public SpawnPool this[string poolName] { get { return pools[poolName]; } }
-
-        internal void Add(SpawnPool pool) { pools[pool.poolName] = pool; }
-
-        internal void Remove(SpawnPool pool)
-        {
-            if (pools.TryGetValue(pool.poolName, out SpawnPool p) && p == pool) pools.Remove(pool.poolName);
-        }
+        public static readonly Dictionary<string, SpawnPool> Pools = new Dictionary<string, SpawnPool>();
     }
 
     /// <summary>Registers itself under poolName when it wakes; copies live under its transform.</summary>
@@ -31,9 +17,12 @@ namespace PathologicalGames
         public string poolName;
         readonly Dictionary<GameObject, List<Transform>> spawned = new Dictionary<GameObject, List<Transform>>();
 
-        void Awake() { PoolManager.Pools.Add(this); }
+        void Awake() { PoolManager.Pools[poolName] = this; }
 
-        void OnDestroy() { PoolManager.Pools.Remove(this); }
+        void OnDestroy()
+        {
+            if (PoolManager.Pools.TryGetValue(poolName, out SpawnPool p) && p == this) PoolManager.Pools.Remove(poolName);
+        }
 
         public Transform Spawn(GameObject prefab) { return Spawn(prefab, prefab.transform.localPosition, prefab.transform.localRotation); }
 

@@ -26,8 +26,8 @@ namespace SWS
 
         public void ChangeSpeed(float value) { speed = value; }
 
-        /// <summary>Stops moving for the given seconds, or for good with none.</summary>
-        public void Pause(float seconds = 0) { pausedUntil = seconds > 0 ? Time.time + seconds : float.MaxValue; }
+        /// <summary>Stops moving for good.</summary>
+        public void Pause(float seconds) { pausedUntil = float.MaxValue; }
 
         void Update()
         {

@@ -2,16 +2,11 @@
 // the host's builder for its build index at the end of the frame.
 namespace UnityEngine.SceneManagement
 {
-    public class AsyncOperation
-    {
-    }
-
     public static class SceneManager
     {
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        public static void LoadSceneAsync(int sceneBuildIndex)
         {
             Engine.RequestScene(sceneBuildIndex);
-            return new AsyncOperation();
         }
     }
 }

@@ -74,11 +74,6 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public UnityEvent onClick = new UnityEvent();
     }
 }
