@@ -52,8 +52,8 @@ namespace Tests
         [Fact]
         public void E3_NextRestartAndExitLoadTheirScenesBehindTheLoadingPanel()
         {
-            string[] shows = Game.Shows(new Game().Play(TwoTowers + "click Win/Panel/Next;show;wait 0.1;show;click Pause;click Menu;wait 0.1;show"));
-            Assert.Contains("Canvas/Loading: ", shows[0]);
+            string[] shows = Game.Shows(new Game().Play(TwoTowers + "click Win/Panel/Next;wait 0.03;show;wait 0.1;show;click Pause;click Menu;wait 0.1;show"));
+            Assert.Contains("Canvas/Loading: Загрузка...", shows[0]);
             Assert.Contains("Canvas/InGameGui/Top/Waves/Total: 3", shows[1]);
             Assert.Contains("Canvas/Title: Защита башен", shows[2]);
             string restarted = Game.Shows(new Game().Play(Game.Started + "wait 90;click GameOver/Panel/Restart;wait 0.1;show"))[0];

@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<object, Action> builders = new Dictionary<object, Action>();
         static object sceneToLoad;
-        static int frame;
+        static int frame, requestFrame;
 
         /// <summary>The GUI.Label texts drawn in the last frame.</summary>
         public static readonly List<string> Labels = new List<string>();
@@ -44,10 +44,11 @@ namespace UnityEngine
                 if (go.activeInHierarchy) foreach (Component c in go.components.ToList()) Wake(c);
         }
 
-        internal static void RequestScene(object key) { sceneToLoad = key; }
+        internal static void RequestScene(object key) { sceneToLoad = key; requestFrame = frame; }
 
         /// <summary>One frame of 1/30 s real time: Start, Update, coroutines, animators and particles,
-        /// LateUpdate, trigger contacts, OnGUI, then destroys and a requested scene.</summary>
+        /// LateUpdate, trigger contacts, OnGUI, then destroys and a scene requested before the last
+        /// whole frame.</summary>
         public static void Frame()
         {
             frame++;
@@ -70,7 +71,7 @@ namespace UnityEngine
             foreach (Object o in toDestroy.ToList()) DestroyNow(o);
             toDestroy.Clear();
             Input.pressed = Input.released = false;
-            if (sceneToLoad != null)
+            if (sceneToLoad != null && frame > requestFrame + 1)
             {
                 object key = sceneToLoad;
                 sceneToLoad = null;
