@@ -14,8 +14,8 @@ namespace Example
         public static void Build()
         {
             NewScene();
-            if (UnityEngine.Object.FindObjectOfType<Sound>() == null) Go("Sound", null).Add<Sound>();
-            if (UnityEngine.Object.FindObjectOfType<Achievements>() == null) Go("Achievements", null).Add<Achievements>();
+            Go("Sound", null).Add<Sound>();
+            Go("Achievements", null).Add<Achievements>();
             GameObject cam = Go("Main Camera", null, 0, 20, 0, tag: "MainCamera");
             cam.Add<Camera>();
             cam.Add<CameraInit>();
@@ -28,13 +28,14 @@ namespace Example
             Label("Diamond", canvas, "", 1100, 680).gameObject.Add<Diamond>();
             Label("Stars", canvas, "", 900, 680).gameObject.Add<starPurse>();
 
-            Transform levels = Go("Levels", canvas).transform;
-            for (int i = 1; i <= 3; i++) LevelTile(levels, i);
             GameObject chosen = Go("Choosen", canvas, active: false);
             GameObject loading = Go("Loading", canvas, active: false);
             loading.Add<MoveUIManager>();
             Label("Text", Panel("Panel", loading.transform).transform).gameObject.Add<LocalizedText>(t => t.localizedKey = "loading");
             MenuGame menu = Go("Menu", canvas).Add<MenuGame>(m => { m.loading = loading; m.Choosen = chosen; });
+            // The level tiles come after the menu, so that their Starts run after its Start.
+            Transform levels = Go("Levels", canvas).transform;
+            for (int i = 1; i <= 3; i++) LevelTile(levels, i);
             Button("Play", canvas, 640, 100, menu.ClickLevel);
             Label("Text", canvas.Find("Play")).gameObject.Add<LocalizedText>(t => t.localizedKey = "play");
 

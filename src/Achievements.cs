@@ -11,8 +11,13 @@ public class Achievements : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // The last Awake wins; the static Set methods go through Instance, so one must exist
-        // before any of them runs.
+        // The first Awake wins: a second copy, from the scene loaded again, goes. The static Set
+        // methods go through Instance, so one must exist before any of them runs.
+        if (Instance)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
         DontDestroyOnLoad(gameObject);
     }

@@ -62,9 +62,11 @@ public class Arrow : MonoBehaviour
                     {
                         // Slowed speed keeps (100 − speedInPrecent)% of the enemy's speed, e.g. 4
                         // at 25% becomes 3.
-                        float speed = (Target.GetComponent<Enemy>().speed / 100f) * (100 - tower.freezing.speedInPrecent);
+                        // A fly target's Enemy sits on its parent; the freeze runs on the enemy, as
+                        // this arrow goes back to the pool below.
+                        float speed = (Target.GetComponentInParent<Enemy>().speed / 100f) * (100 - tower.freezing.speedInPrecent);
 
-                        StartCoroutine(Target.GetComponent<Enemy>().Freezing(tower.freezing.time, speed, tower.freezing.speedInPrecent));
+                        Target.GetComponentInParent<Enemy>().StartCoroutine(Target.GetComponentInParent<Enemy>().Freezing(tower.freezing.time, speed, tower.freezing.speedInPrecent));
                     }
 
                     switch (typeEnemy)
@@ -84,8 +86,8 @@ public class Arrow : MonoBehaviour
 
                     if(fire)
                     {
-                        if(Target.gameObject.activeSelf || Target != null && Target.GetComponent<Enemy>().debuff.PoisonDebuff != null)
-                            Target.GetComponent<Enemy>().Debuff(Target.GetComponent<Enemy>().debuff.FireDebuff);
+                        if(Target.gameObject.activeSelf || Target != null && Target.GetComponentInParent<Enemy>().debuff.PoisonDebuff != null)
+                            Target.GetComponentInParent<Enemy>().Debuff(Target.GetComponentInParent<Enemy>().debuff.FireDebuff);
                     }
 
                     // Target is cleared before the instance goes back to the pool.

@@ -17,6 +17,7 @@ public class DamageArea : MonoBehaviour
     private static bool Damagearea;
     private RaycastHit hit;
     private GameObject c;
+    private Vector3 shake;
 
     public float time;
     public float timeRestart;
@@ -71,12 +72,15 @@ public class DamageArea : MonoBehaviour
         }
 
         // timeDamage
-        if (c != null)
+        if (c != null || shake != Vector3.zero)
         {
             // Shakes the camera up to 0.2 per axis each frame while the spell object exists;
-            // TimeDamage destroys it after time seconds.
+            // TimeDamage destroys it after time seconds. Each shake is taken back the next frame,
+            // so the camera ends where it was.
             Camera MainCamera = FindObjectOfType<Camera>();
-            MainCamera.transform.position += new Vector3(Random.Range(-.2f, .2f), Random.Range(-.2f, .2f), Random.Range(-.2f, .2f));
+            MainCamera.transform.position -= shake;
+            shake = c != null ? new Vector3(Random.Range(-.2f, .2f), Random.Range(-.2f, .2f), Random.Range(-.2f, .2f)) : Vector3.zero;
+            MainCamera.transform.position += shake;
         }
     }
 

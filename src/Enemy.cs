@@ -178,10 +178,12 @@ public class Enemy : MonoBehaviour
         }
     }
 
+    private int freezes;
     // замороздка
     public IEnumerator Freezing(float timeEnd, float currentSpeed, float procent)
     {
         float time = 0;
+        int freeze = ++freezes;
         
         speedChange(currentSpeed, procent);
         
@@ -189,6 +191,12 @@ public class Enemy : MonoBehaviour
         {
             // Each step adds the last frame's deltaTime, not 0.02.
             yield return new WaitForSeconds(0.02f);
+
+            // A newer freeze takes over this one, and restores the speed when it ends.
+            if (freeze != freezes)
+            {
+                break;
+            }
 
             time += Time.deltaTime;
             

@@ -73,7 +73,10 @@ public class EnemyLow : MonoBehaviour {
     IEnumerator timeLow()
     {
         yield return new WaitForSeconds(timeSpeed.time);
-        AkSoundEngine.PostEvent("EnemyLowOff", this.gameObject);
+        if (Sound.soundChange)
+        {
+            AkSoundEngine.PostEvent("EnemyLowOff", this.gameObject);
+        }
         for (int i = 0; i < em.Enemy.Count; i++)
         {
             Enemy enemy = em.Enemy[i].GetComponent<Enemy>();

@@ -63,7 +63,7 @@ public class MarcerWave : MonoBehaviour {
         {
             if (view.x < Screen.width)
             {
-                if (view.x - Screen.width / 10 < 0)
+                if (view.x - Screen.width / 10 < Screen.width / 10)
                 {
                     valueX = Screen.width / 10;
                 }
@@ -116,7 +116,7 @@ public class MarcerWave : MonoBehaviour {
 
             if (view.y < Screen.height)
             {
-                if (view.y - Screen.height / 4 < 0)
+                if (view.y - Screen.height / 5 < Screen.height / 4)
                 {
                     valueY = Screen.height / 4;
                 }

@@ -25,6 +25,11 @@ public class MenuGame : MonoBehaviour {
     void Start()
     {
         Sound.Music("menuMusic"); 
+        // A level object whose Start has not run yet is filled in here, from its Awake's SelectLevel.
+        foreach (level item in FindObjectsOfType<level>())
+        {
+            lvl[item.levelUnlock.index - 1] = item;
+        }
         // A level unlocks when the previous one has stars (not -1), or in god mode. Level 0 is
         // never set here.
         for (int i = 1; i < lvl.Length; i++)

@@ -120,13 +120,13 @@ public class SaveOnLoad : MonoBehaviour
             TowerManager.Instance.upgradeMaxTower.tesla = objsave.tesla;
             TowerManager.Instance.upgradeMaxTower.cannon = objsave.cannon;
 
-            // i walks BuyTowers in step with towers; a saved array shorter than towers would throw
-            // here.
+            // i walks BuyTowers in step with towers; a tower past the end of a shorter saved array
+            // stays locked.
             int i = 0;
             foreach (var item in towers)
             {
                 toversLvlLoad(item);
-                if (objsave.BuyTowers[i])
+                if (i < objsave.BuyTowers.Length && objsave.BuyTowers[i])
                 {
                     item.LoadUnblock();
                 }

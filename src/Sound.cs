@@ -9,6 +9,12 @@ public class Sound : MonoBehaviour
 
     void Awake()
     {
+        // The scene loaded again brings a second holder: it goes, and the kept one plays on alone.
+        if (obj)
+        {
+            Destroy(gameObject);
+            return;
+        }
         obj = this.gameObject;
         // Kept across scenes so the static obj stays valid.
         DontDestroyOnLoad(this.gameObject);

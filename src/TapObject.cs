@@ -11,8 +11,7 @@ public class TapObject : MonoBehaviour {
 
     void OnMouseDown()
     {
-        // Always plays "Click"; the nameAnim field is not used here.
-        anim.Play("Click");
+        anim.Play(nameAnim);
         if (Sound.soundChange)
         {
             AkSoundEngine.PostEvent("clickObject", gameObject);

@@ -279,8 +279,10 @@ public class Tower : MonoBehaviour
                     float speedBase = nearEnemy.GetComponent<Enemy>().speed;
                     // Example: base speed 8 with speedInPrecent 10 gives 8 / 100 * 90 = 7.2.
                     float speed = ((speedBase / 100) * (100 - freezing.speedInPrecent));
-                    // A new coroutine starts every frame the tower keeps the target in range.
-                    StartCoroutine(nearEnemy.GetComponent<Enemy>().Freezing(freezing.time, speed, freezing.speedInPrecent));
+                    // A new coroutine starts every frame the tower keeps the target in range, and
+                    // takes over the last one, so the slow ends freezing.time after the last frame.
+                    // It runs on the enemy, so a tower sold or upgraded meanwhile does not stop it.
+                    nearEnemy.GetComponent<Enemy>().StartCoroutine(nearEnemy.GetComponent<Enemy>().Freezing(freezing.time, speed, freezing.speedInPrecent));
                 }
                 // The count check keeps DeadEnemy from getting an index that is already out of
                 // range.

@@ -101,7 +101,7 @@ public class TowerBoost : MonoBehaviour
     {
         yield return new WaitForSeconds(timeRate.time);
 
-        AkSoundEngine.PostEvent("TowerBoostOff", gameObject);
+        if (Sound.soundChange) { AkSoundEngine.PostEvent("TowerBoostOff", gameObject); }
 
         for (int i = 0; i < tm.Towers.Count; i++)
         {

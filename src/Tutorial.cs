@@ -24,7 +24,11 @@ public class Tutorial : MonoBehaviour
         {
             PlayerPrefs.SetInt("Tutorial", 2);
             if (Cannon != null)
-            { StartCoroutine(StartTutorial(Cannon.gameObject)); }
+            {
+                // Set here too, as a new launch starts with it false, so ClickCannon hides the hint.
+                tutorialOn = true;
+                StartCoroutine(StartTutorial(Cannon.gameObject));
+            }
         }
         // This check comes second so that a first run (0) sets the stage to 1 without also
         // starting the cannon hint in the same call.

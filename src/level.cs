@@ -21,8 +21,8 @@ public class level : MonoBehaviour {
     void Start()
     {
         index = Unlocked.GetComponent<SelectLevel>().index;
-        // SelectLevel indexes start at 1, so they map to slot index-1; this runs before
-        // MenuGame.Start only if this Start is called first.
+        // SelectLevel indexes start at 1, so they map to slot index-1; MenuGame.Start fills the
+        // same slot when it runs first.
         menu.lvl[index - 1] = this;
     }
 

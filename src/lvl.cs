@@ -56,7 +56,7 @@ public class lvl : MonoBehaviour
                 }
                 CalmMusic();
             }
-            if (EndGame)
+            else if (EndGame)
             {
                 Click4OfferEventTracker.SendEvent("level" + lvlIndex);
                 CyneVik.Ads.AdManager.Instance.ShowFull(null, null);

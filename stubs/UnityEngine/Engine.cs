@@ -47,8 +47,8 @@ namespace UnityEngine
         internal static void RequestScene(object key) { sceneToLoad = key; requestFrame = frame; }
 
         /// <summary>One frame of 1/30 s real time: Start, Update, coroutines, animators and particles,
-        /// LateUpdate, trigger contacts, OnGUI, then destroys and a scene requested before the last
-        /// whole frame.</summary>
+        /// LateUpdate, trigger contacts, OnGUI, then a scene requested before the last whole frame,
+        /// and the destroys, those that its Awakes ask for too, before any Start of its.</summary>
         public static void Frame()
         {
             frame++;
@@ -68,8 +68,6 @@ namespace UnityEngine
             Physics.Contacts();
             Labels.Clear();
             foreach (MonoBehaviour b in Behaviours().ToList()) if (b.started && Live(b)) Call(b, "OnGUI");
-            foreach (Object o in toDestroy.ToList()) DestroyNow(o);
-            toDestroy.Clear();
             Input.pressed = Input.released = false;
             if (sceneToLoad != null && frame > requestFrame + 1)
             {
@@ -77,6 +75,8 @@ namespace UnityEngine
                 sceneToLoad = null;
                 LoadScene(key);
             }
+            foreach (Object o in toDestroy.ToList()) DestroyNow(o);
+            toDestroy.Clear();
         }
 
         static IEnumerable<MonoBehaviour> Behaviours()

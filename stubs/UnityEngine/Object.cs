@@ -122,6 +122,14 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
+        /// <summary>The object's own component, else the nearest parent's.</summary>
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+                if (t.GetComponent<T>() != null) return t.GetComponent<T>();
+            return default;
+        }
+
         /// <summary>
         /// The object itself is searched whether active or not; its children only while active.
         /// </summary>
