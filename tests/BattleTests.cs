@@ -79,7 +79,8 @@ namespace Tests
                 Assert.Contains("sound: orcDeath", output);
                 return Regex.Match(output, @"Dragon\(Clone\) \((-?[\d.]+),").Groups[1].Value;
             }
-            Assert.True(float.Parse(Dragon("Crystal", "crystalShootOn")) < float.Parse(Dragon("Gatling", "gatlingShootOn")) - 2);
+            // Slowed while in range and for the freeze's 2 s after it.
+            Assert.True(float.Parse(Dragon("Crystal", "crystalShootOn")) < float.Parse(Dragon("Gatling", "gatlingShootOn")) - 5);
         }
 
         [Fact]

@@ -70,7 +70,7 @@ namespace Tests
         [Fact]
         public void S1_TheMeteorHitsEnemiesInItsRadiusTwoSecondsLaterThenCoolsDown()
         {
-            string output = new Game().Play(Game.Started + "wait 20;click Meteor;show;click Target 460 450;wait 1.5;show;wait 1;show;wait 13;click Meteor;show");
+            string output = new Game().Play(Game.Started + "wait 20;click Meteor;show;click Target 460 450;wait 1.5;show;wait 1;show;wait 13;click Meteor;show;tap 640 612");
             string[] shows = Game.Shows(output);
             Assert.Contains("Canvas/InGameGui/Spells/Meteor/Pressed: aim", shows[0]);
             Assert.Contains("sound: soundMeteorite", output);
@@ -78,6 +78,8 @@ namespace Tests
             Assert.Contains("sound: dragonDeath", output);
             Assert.Contains("Canvas/InGameGui/Spells/Meteor/Timer: 4", shows[3]);
             Assert.DoesNotContain("Pressed", shows[3]);
+            // The shake is over and the camera back where it was: the tree is where it was on the screen.
+            Assert.Contains("sound: clickObject", output);
         }
 
         [Fact]

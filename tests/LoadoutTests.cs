@@ -96,7 +96,9 @@ namespace Tests
             Assert.DoesNotContain("Tutorial/StartGame", shows[3]);
             Assert.DoesNotContain("Tutorial/Arrow", shows[4]);
             Assert.Contains("Canvas/Tutorial/SpellsInfo/Text", shows[4]);
-            Assert.Contains("Canvas/Tutorial/Cannon/Text: Пушка открыта", game.Play(Game.Level1 + "wait 1.6;show"));
+            string[] second = Game.Shows(game.Play(Game.Level1 + "wait 1.6;show;click Tutorial/Cannon;wait 0.1;show"));
+            Assert.Contains("Canvas/Tutorial/Cannon/Text: Пушка открыта", second[0]);
+            Assert.DoesNotContain("Tutorial/Cannon", second[1]);
         }
     }
 }

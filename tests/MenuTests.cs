@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using SmartLocalization;
 using Xunit;
 
@@ -75,6 +76,8 @@ namespace Tests
             Assert.DoesNotContain("sound off", shows[1]);
             Assert.DoesNotContain("error", output);
             Assert.EndsWith("sound: switch levelMusic = menuMusic", output.Substring(0, output.LastIndexOf("-- show")).Trim());
+            // The menu loaded again keeps its one music stream.
+            Assert.Single(Regex.Matches(output, "sound: levelMusic\n"));
         }
 
         [Fact]
