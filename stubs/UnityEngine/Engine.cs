@@ -48,7 +48,7 @@ namespace UnityEngine
 
         /// <summary>One frame of 1/30 s real time: Start, Update, coroutines, animators and particles,
         /// LateUpdate, trigger contacts, OnGUI, then a scene requested before the last whole frame,
-        /// and the destroys, those that its Awakes ask for too, before any Start of its.</summary>
+        /// then destroys, so that what the new scene's Awakes destroy gets no Start.</summary>
         public static void Frame()
         {
             frame++;
