@@ -25,7 +25,8 @@ public class MenuGame : MonoBehaviour {
     void Start()
     {
         Sound.Music("menuMusic"); 
-        // A level object whose Start has not run yet is filled in here, from its Awake's SelectLevel.
+        // A level object whose Start has not run yet is filled in here, from its Awake's
+        // SelectLevel.
         foreach (level item in FindObjectsOfType<level>())
         {
             lvl[item.levelUnlock.index - 1] = item;

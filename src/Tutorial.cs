@@ -25,7 +25,8 @@ public class Tutorial : MonoBehaviour
             PlayerPrefs.SetInt("Tutorial", 2);
             if (Cannon != null)
             {
-                // Set here too, as a new launch starts with it false, so ClickCannon hides the hint.
+                // Set here too, as a new launch starts with it false, so ClickCannon hides the
+                // hint.
                 tutorialOn = true;
                 StartCoroutine(StartTutorial(Cannon.gameObject));
             }
