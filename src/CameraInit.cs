@@ -17,7 +17,7 @@ public class CameraInit : MonoBehaviour
         float tmpHeight;
 
         // Scales the width down to 1280 keeping the aspect, e.g. 1920x1080 becomes 1280x720.
-        if(Screen.width > 1280 || Screen.height > 720)
+        if(Screen.width > Width || Screen.height > 720)
         {
             tmpHeight = (float)Width / (float)Screen.width;
             Screen.SetResolution(Width, Mathf.RoundToInt(tmpHeight * Screen.height), true, FPS_Limit);

@@ -438,8 +438,7 @@ public class Tower : MonoBehaviour
                             indexE = em.Enemy.FindIndex(o => o == enemy);
                             break;
                         case TowerTypeAttack.Walk:
-                            // Comparing with 0 relies on Walk being the enum's first value.
-                            if (enemy.GetComponent<Enemy>().type == 0)
+                            if (enemy.GetComponent<Enemy>().type == Enemy.EnemyType.Walk)
                             {
                                 distMax = tmpDist;
                                 indexE = em.Enemy.FindIndex(o => o == enemy);
