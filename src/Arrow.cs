@@ -108,14 +108,14 @@ public class Arrow : MonoBehaviour
                 {
                     // The prefab itself is set up before Instantiate, so the copy inherits
                     // damageRadius and this arrow.
-                    if (onGroundParticle.GetComponent<SphereDamage>() != false)
+                    if (onGroundParticle.GetComponent<SphereDamage>())
                     {
                         onGroundParticle.GetComponent<SphereDamage>().damageRadius = damageRadius;
                         onGroundParticle.GetComponent<SphereDamage>().arrow = this;
                     }
 
                     // The effect spawns 0.3 units above the landing point.
-                    GameObject particle = Instantiate(onGroundParticle, new Vector3(point.x, point.y + 0.3f, point.z), onGroundParticle.transform.rotation) as GameObject;
+                    Instantiate(onGroundParticle, new Vector3(point.x, point.y + 0.3f, point.z), onGroundParticle.transform.rotation);
 
                     // звук
                     SoundTower();

@@ -12,7 +12,6 @@ public class ArrowTutorial : MonoBehaviour
     void Update()
     {
         // Keeps the arrow 5 units above the build spot in screen space every frame.
-        var tmp = MainCamera.WorldToScreenPoint(build.position + build.up * 5);
-        transform.position = tmp;
+        transform.position = MainCamera.WorldToScreenPoint(build.position + build.up * 5);
     }
 }

@@ -14,13 +14,10 @@ public class CameraInit : MonoBehaviour
         int Width = 1280;
         int FPS_Limit = 30;
 
-        float tmpHeight;
-
         // Scales the width down to 1280 keeping the aspect, e.g. 1920x1080 becomes 1280x720.
         if(Screen.width > Width || Screen.height > 720)
         {
-            tmpHeight = (float)Width / (float)Screen.width;
-            Screen.SetResolution(Width, Mathf.RoundToInt(tmpHeight * Screen.height), true, FPS_Limit);
+            Screen.SetResolution(Width, Mathf.RoundToInt((float)Width / Screen.width * Screen.height), true, FPS_Limit);
 
             Debug.Log(Screen.currentResolution.width + "x" + Screen.currentResolution.height);
         }

@@ -138,7 +138,7 @@ public class DamageArea : MonoBehaviour
             if (Physics.Raycast(ray, out hit))
             {
                 // Do something with the object that was hit by the raycast.
-                c = Instantiate(DamageAreaPref, hit.point, Quaternion.identity) as GameObject;
+                c = Instantiate(DamageAreaPref, hit.point, Quaternion.identity);
 
                 // звук метеоритного дождя
                 if (Sound.soundChange)

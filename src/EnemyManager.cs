@@ -46,7 +46,7 @@ public class EnemyManager : MonoBehaviour
     {
         // pos is used as a canvas position as given; DeadEnemy converts world positions to screen
         // first.
-        GameObject obj = Instantiate(MoneyKillObj, pos, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(MoneyKillObj, pos, Quaternion.identity);
         obj.transform.SetParent(Canvas.GetChild(0));
         obj.GetComponent<Text>().text = "+" + System.Convert.ToString(Money);
 
@@ -67,7 +67,7 @@ public class EnemyManager : MonoBehaviour
         // same enemy.
         if (kill == true && enemy.willBeKilled == false && enemy.dead == false)
         {
-            GameObject obj = Instantiate(MoneyKillObj, MainCamera.WorldToScreenPoint(Enemy[i].transform.position), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(MoneyKillObj, MainCamera.WorldToScreenPoint(Enemy[i].transform.position), Quaternion.identity);
             obj.transform.SetParent(Canvas.GetChild(0));
             obj.GetComponent<Text>().text = "+" + System.Convert.ToString(enemy.MoneyKill);
 

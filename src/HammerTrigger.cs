@@ -42,7 +42,7 @@ public class HammerTrigger : MonoBehaviour
     /// </summary>
     void Particle()
     {
-        GameObject newParticle = Instantiate(particle, point.position, Quaternion.identity) as GameObject;
+        Instantiate(particle, point.position, Quaternion.identity);
         
         if (Sound.soundChange)
         {

@@ -118,14 +118,11 @@ public class TowerManager : MonoBehaviour
         if (Sound.soundChange)
             AkSoundEngine.PostEvent("Click_btn", this.gameObject);
 
-        var tmp = MainCamera.WorldToScreenPoint(hit.transform.position);
-
-
         CallUpgradeBar();
         // The menu comes from the "UI" pool; ExitTowerTrigger sets c back to null so a new menu
         // can open.
         c = shapesPool.Spawn(hit.transform.GetComponent<TowerUpgrade>().UpgradeUI);
-        c.position = tmp;
+        c.position = MainCamera.WorldToScreenPoint(hit.transform.position);
         c.GetComponent<Animator>().Play("BES_IN");
         // Shows the sprite for the next upgrade level, so UpgradeNumberSprite needs at least
         // upgradeNumber + 2 entries.

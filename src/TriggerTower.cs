@@ -39,9 +39,8 @@ public class TriggerTower : MonoBehaviour
                 if (hit.transform.tag == "TriggerTower" && Input.GetKeyUp(KeyCode.Mouse0) && inst == null)
                 {
                     tm.DestAllUI();
-                    var tmp = MainCamera.WorldToScreenPoint(hit.transform.position);
                     inst = shapesPool.Spawn(ConvasTower);
-                    inst.position = tmp;
+                    inst.position = MainCamera.WorldToScreenPoint(hit.transform.position);
                     inst.GetComponent<Animator>().Play("BES_IN");
                     TriggerCall = hit.transform.gameObject;
                     if (Sound.soundChange)

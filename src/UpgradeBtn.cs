@@ -136,9 +136,9 @@ public class UpgradeBtn : MonoBehaviour, IPointerUpHandler
         {
             // One and a half times the base stat, spread over count steps: damage 10 with count 3
             // gives 15 / 3 = 5 per step.
-            last.defolt.damageDefolt = ((float)last.Damage + ((float)last.Damage * 0.5f)) / (float)count;
-            last.defolt.distDefolt = (last.maxDist + (last.maxDist * 0.5f)) / (float)count;
-            last.defolt.rateFireDefolt = (last.rateFire + (last.rateFire * 0.5f)) / (float)count;
+            last.defolt.damageDefolt = (last.Damage + (last.Damage * 0.5f)) / count;
+            last.defolt.distDefolt = (last.maxDist + (last.maxDist * 0.5f)) / count;
+            last.defolt.rateFireDefolt = (last.rateFire + (last.rateFire * 0.5f)) / count;
             last.defolt.saveDefolt = true;
         }
 
