@@ -19,11 +19,6 @@ public class ChoiceTower : MonoBehaviour {
     public Transform newparent;
     Text price;
 
-    /// <summary>
-    /// Shared by every card because it is static.
-    /// </summary>
-    static Dictionary<string, int> afl;
-
     void Awake()
     {
         price = GetComponentInChildren<Text>();

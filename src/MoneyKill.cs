@@ -9,7 +9,6 @@ public class MoneyKill : MonoBehaviour {
 
     Text text;
     Vector2 offset;
-    float k;
 
 	// Use this for initialization
 	void Start () {

@@ -56,10 +56,6 @@ public class SaveOnLoad : MonoBehaviour
     {
     }
 
-    static Dictionary<string, int> dicOne;
-    static Dictionary<string, int> dicTwo;
-
-
     public void Save()
     {
         // Rebuilt on every save so its length always matches the current towers array.

@@ -4,7 +4,6 @@ using CyneVik.Ads;
 
 public class WatchAdForDiamonds : MonoBehaviour
 {
-    private static AdManager.MyCallbackDeligate afn;
     public void Click()
     {  
         Debug.Log("See ads");
