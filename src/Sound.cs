@@ -34,13 +34,13 @@ public class Sound : MonoBehaviour
             AkSoundEngine.SetSwitch("levelMusic", name, obj);
         }
     }
-    public static void SoundChange(bool offset)
+    public static void SoundChange(bool on)
     {
-        soundChange = offset;
+        soundChange = on;
         // The menu has no TowerManager: the towers get the setting only in a level.
         if (TowerManager.Instance != null)
         {
-            TowerManager.Instance.setSound(offset);
+            TowerManager.Instance.setSound(on);
         }
     }
 
@@ -48,9 +48,9 @@ public class Sound : MonoBehaviour
     /// <summary>
     /// The switch is cleared first, while musicChange still holds its old value.
     /// </summary>
-    public static void MusicChange(bool offset)
+    public static void MusicChange(bool on)
     {
         Music(string.Empty);
-        musicChange = offset;
+        musicChange = on;
     }
 }
