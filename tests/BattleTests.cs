@@ -7,7 +7,7 @@ namespace Tests
     public class BattleTests
     {
         [Fact]
-        public void B1_WavesComeInOrderWithTheirMarkerAndSpawnAlongThePath()
+        public void WavesComeInOrderWithTheirMarkerAndSpawnAlongThePath()
         {
             string output = new Game().Play(Game.Started + "wait 0.5;show;wait 14;show;wait 4;show");
             string[] shows = Game.Shows(output);
@@ -21,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B1_AWaveEndsOnlyWhenItsEnemiesAreGoneAndTheNextStartsAtOnceAndOnlyOnce()
+        public void AWaveEndsOnlyWhenItsEnemiesAreGoneAndTheNextStartsAtOnceAndOnlyOnce()
         {
             string[] shows = Game.Shows(new Game().Play(Game.Started + "wait 30;show;wait 6;show"));
             Assert.Contains("Waves/Passed: 1", shows[0]);
@@ -37,7 +37,7 @@ namespace Tests
         [InlineData("Launcher", "rocket", "dragonDeath")]
         [InlineData("Laser", "laserShoot", "orcDeath")]
         [InlineData("Tesla", "teslaShootOn", "dragonDeath")]
-        public void B7_EachTowerFiresInItsStyleAndKills(string tower, string shot, string death)
+        public void EachTowerFiresInItsStyleAndKills(string tower, string shot, string death)
         {
             string output = new Game("Diamond=500").Play(Game.BuiltWith(tower) + "wait 30");
             Assert.Contains("sound: " + shot, output);
@@ -45,7 +45,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B7_TheHammerTakesOnlyWalkersAndStrikesAgainAndAgain()
+        public void TheHammerTakesOnlyWalkersAndStrikesAgainAndAgain()
         {
             string output = new Game("Level1=1;Diamond=500").Play(Game.BuiltWith("Hammer", 2) + "wait 25;show;wait 35;show");
             string[] shows = Game.Shows(output);
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B7_B8_FireArrowsBurnAWalkerToDeathAndThatKillPaysAndLeaves()
+        public void FireArrowsBurnAWalkerToDeathAndThatKillPaysAndLeaves()
         {
             string output = new Game("Diamond=500").Play(Game.BuiltWith("Fire") + "wait 25;show;wait 4;show");
             string[] shows = Game.Shows(output);
@@ -70,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B7_TheCrystalsStreamSlowsTheEnemyAndTheGatlingFires()
+        public void TheCrystalsStreamSlowsTheEnemyAndTheGatlingFires()
         {
             string Dragon(string tower, string shot)
             {
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B2_TappingTheMarkerStartsTheWaveEarlyForBonusMoney()
+        public void TappingTheMarkerStartsTheWaveEarlyForBonusMoney()
         {
             string show = Game.Shows(new Game().Play(Game.Started + "wait 1.5;click Marker1;wait 0.1;show"))[0];
             Assert.Contains("Canvas/Floating/MoneyKill(Clone): +10", show);
@@ -93,7 +93,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B4_TheCounterShowsPassedOutOfAllWaves()
+        public void TheCounterShowsPassedOutOfAllWaves()
         {
             string show = Game.Shows(new Game("Level1=1").Play("click Level2/Unlocked;click Play;wait 0.1;click CrossbowIcon;wait 1.2;click Start;wait 2;show"))[0];
             Assert.Contains("Canvas/InGameGui/Top/Waves/Passed: 1", show);
@@ -101,7 +101,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B5_EnemiesWalkThePathAtTheirSpeed()
+        public void EnemiesWalkThePathAtTheirSpeed()
         {
             string[] shows = Game.Shows(new Game().Play(Game.Started + "wait 14;show;wait 1;show;wait 5;show"));
             float[] x = shows.Select(s => float.Parse(Regex.Match(s, @"enemy Enemy/Orc\(Clone\) \((-?[\d.]+), 0.0, 10.0\)").Groups[1].Value)).ToArray();
@@ -110,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B6_ASpotTheMoneyCoversBuildsThereAndOneItDoesNotBuildsNothing()
+        public void ASpotTheMoneyCoversBuildsThereAndOneItDoesNotBuildsNothing()
         {
             string[] shows = Game.Shows(new Game().Play(Game.Built + "wait 0.3;show;tap Spot3;click Slot1/Crossbow/Button;wait 0.3;tap Spot4;click Slot1/Crossbow/Button;wait 0.3;show"));
             Assert.Contains("tower Tower/Crossbow1(Clone) (-5.0, 0.0, 5.0)", shows[0]);
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B8_AKilledEnemyPaysSinksAndReturnsToThePool()
+        public void AKilledEnemyPaysSinksAndReturnsToThePool()
         {
             string output = new Game().Play(Game.Built + "wait 22;show;wait 5;show");
             string[] shows = Game.Shows(output);
@@ -135,7 +135,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B9_AnEnemyAtTheBaseTakesItsDamageOffTheHealth()
+        public void AnEnemyAtTheBaseTakesItsDamageOffTheHealth()
         {
             string output = new Game().Play(Game.Started + "wait 32;show;wait 2;show");
             Assert.Contains("Canvas/InGameGui/Top/HealthBox/Health: 100", Game.Shows(output)[0]);

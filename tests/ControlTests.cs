@@ -9,7 +9,7 @@ namespace Tests
         static float OrcX(string show) => float.Parse(Regex.Match(show, @"Orc\(Clone\) \((-?[\d.]+), 0.0, 10.0\)").Groups[1].Value);
 
         [Fact]
-        public void T1_ATappedTowerOpensItsMenuWithTheUpgradePriceAndSellsFor30Percent()
+        public void ATappedTowerOpensItsMenuWithTheUpgradePriceAndSellsFor30Percent()
         {
             string show = Game.Shows(new Game().Play(Game.Built + "wait 0.5;tap Crossbow1(Clone);wait 0.3;show"))[0];
             Assert.Contains("Canvas/UI/CrossbowMenu(Clone)/Upgrade/CantUpgrade/Price: 70", show);
@@ -17,7 +17,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_AnUpgradePaysAndPutsTheNextLevelInTheTowersPlace()
+        public void AnUpgradePaysAndPutsTheNextLevelInTheTowersPlace()
         {
             string show = Game.Shows(new Game("Diamond=30").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;" + Game.StartWithCrossbow + Game.BuildCrossbow +
                 "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 0.5;show;tap Crossbow2(Clone);wait 0.3;show"))[0];
@@ -27,7 +27,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_AnUpgradeIsRefusedAtTheCapWithTooLittleMoneyAndJustAfterOpening()
+        public void AnUpgradeIsRefusedAtTheCapWithTooLittleMoneyAndJustAfterOpening()
         {
             string atCap = Game.Shows(new Game().Play(Game.Built + "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 0.5;show"))[0];
             Assert.Contains("tower Tower/Crossbow1(Clone)", atCap);
@@ -43,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_TheUpgradedRangeGrowsByItsOwnStepNotTheDamagesOne()
+        public void TheUpgradedRangeGrowsByItsOwnStepNotTheDamagesOne()
         {
             string output = new Game("Diamond=30").Play(Game.Level1 + "click Crossbow/Unlock/Upgrade;click CrossbowIcon;wait 1.2;click Start;" +
                 "tap Spot4;wait 0.1;click Slot1/Crossbow/Button;wait 0.5;tap Crossbow1(Clone);wait 0.3;click Upgrade;wait 24;show;wait 3;show");
@@ -52,7 +52,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T3_SellingGivesTheMoneyBackAndABuildSpotAgain()
+        public void SellingGivesTheMoneyBackAndABuildSpotAgain()
         {
             string[] shows = Game.Shows(new Game().Play(Game.Built + "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Sale;wait 0.5;show;tap TriggerTower(Clone);wait 0.1;show"));
             Assert.DoesNotContain("tower", shows[0]);
@@ -61,14 +61,14 @@ namespace Tests
         }
 
         [Fact]
-        public void T4_TheExitButtonClosesTheOpenMenus()
+        public void TheExitButtonClosesTheOpenMenus()
         {
             string show = Game.Shows(new Game().Play(Game.Built + "wait 0.5;tap Crossbow1(Clone);wait 0.3;click Button_exit;wait 0.5;show"))[0];
             Assert.DoesNotContain("CrossbowMenu", show);
         }
 
         [Fact]
-        public void S1_TheMeteorHitsEnemiesInItsRadiusTwoSecondsLaterThenCoolsDown()
+        public void TheMeteorHitsEnemiesInItsRadiusTwoSecondsLaterThenCoolsDown()
         {
             string output = new Game().Play(Game.Started + "wait 20;click Meteor;show;click Target 460 450;wait 1.5;show;wait 1;show;wait 13;click Meteor;show;tap 640 612");
             string[] shows = Game.Shows(output);
@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2_SlowingEveryEnemyLastsItsTimeAndIsRefusedInItsCooldown()
+        public void SlowingEveryEnemyLastsItsTimeAndIsRefusedInItsCooldown()
         {
             string output = new Game().Play(Game.Started + "wait 13.5;click Slow;show;wait 1;show;click Slow;wait 5;show;wait 1;show");
             string[] shows = Game.Shows(output);
@@ -94,7 +94,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3_TheBoostRaisesEveryTowersRateForItsTime()
+        public void TheBoostRaisesEveryTowersRateForItsTime()
         {
             string[] parts = new Game().Play(Game.Built + "wait 16;click Boost;click Boost;wait 4;show;wait 1.5;show;wait 1;show").Split("-- show");
             int Shots(string part) => Regex.Matches(part, "sound: crossbowShoot").Count;
@@ -106,7 +106,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S4_S6_PauseStopsTimeAndTheEffectsUntilResumedAndSoundCanBeSwitchedOffAndOn()
+        public void PauseStopsTimeAndTheEffectsUntilResumedAndSoundCanBeSwitchedOffAndOn()
         {
             string output = new Game().Play(Game.Built + "wait 14;click Pause;wait 0.1;show;wait 1;show;click Resume;wait 1;show;click Pause;click SoundOff;click Resume;wait 3;show;" +
                 "click Pause;click SoundOn;click Resume;wait 3");
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S5_SpeedRunsTimeFiveTimesFasterAndBack()
+        public void SpeedRunsTimeFiveTimesFasterAndBack()
         {
             string[] shows = Game.Shows(new Game().Play(Game.Started + "wait 14;show;click Speed;wait 0.2;show;click Speed;wait 1;show"));
             Assert.Equal(4, OrcX(shows[1]) - OrcX(shows[0]), 1);

@@ -8,7 +8,7 @@ namespace Tests
         const string TwoTowers = Game.Built + "tap Spot3;wait 0.1;click Slot1/Crossbow/Button;wait 62;";
 
         [Fact]
-        public void E1_AtZeroHealthTheGameOverPanelComesAndTimeStops()
+        public void AtZeroHealthTheGameOverPanelComesAndTimeStops()
         {
             string output = new Game().Play(Game.Started + "wait 90;show;wait 2;show");
             string[] shows = Game.Shows(output);
@@ -21,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E2_AWinGivesStarsByHealthAndDiamondsAndKeepsTheBestStars()
+        public void AWinGivesStarsByHealthAndDiamondsAndKeepsTheBestStars()
         {
             var game = new Game();
             string output = game.Play(TwoTowers + "show;click Win/Panel/Exit;wait 0.1;show");
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E2_HalfTheHealthOrMoreGivesTwoStars()
+        public void HalfTheHealthOrMoreGivesTwoStars()
         {
             string show = Game.Shows(new Game().Play(Game.Started + "tap Spot1;wait 0.1;click Slot1/Crossbow/Button;wait 90;show"))[0];
             Assert.Contains("Canvas/Win/Panel/Stars: **\n", show);
@@ -50,7 +50,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E3_NextRestartAndExitLoadTheirScenesBehindTheLoadingPanel()
+        public void NextRestartAndExitLoadTheirScenesBehindTheLoadingPanel()
         {
             string[] shows = Game.Shows(new Game().Play(TwoTowers + "click Win/Panel/Next;wait 0.03;show;wait 0.1;show;click Pause;click Menu;wait 0.1;show"));
             Assert.Contains("Canvas/Loading: Загрузка...", shows[0]);
@@ -62,7 +62,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E4_AchievementCountersMoveWithBuildsUpgradesSellsSpellsAndUnlocks()
+        public void AchievementCountersMoveWithBuildsUpgradesSellsSpellsAndUnlocks()
         {
             var game = new Game("Diamond=500");
             string output = game.Play(Game.Level1 + "click Cannon/Locked/Buy;click Crossbow/Unlock/Upgrade;click Crossbow/Unlock/Upgrade;click Crossbow/Unlock/Upgrade;" +

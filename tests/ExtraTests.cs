@@ -7,7 +7,7 @@ namespace Tests
     public class ExtraTests
     {
         [Fact]
-        public void X1_X2_TappingATreePlaysItsClickAndABuildSpotTurnsRed()
+        public void TappingATreePlaysItsClickAndABuildSpotTurnsRed()
         {
             string output = new Game().Play(Game.Started + "tap Tree;tap Spot1");
             Assert.Contains("sound: clickObject", output);
@@ -15,7 +15,7 @@ namespace Tests
         }
 
         [Fact]
-        public void X3_TheCurveMoverRunsItsCurveInRealTimeAlsoWhilePaused()
+        public void TheCurveMoverRunsItsCurveInRealTimeAlsoWhilePaused()
         {
             string output = new Game().Play(Game.Level1 + "click Pause;click Menu;wait 2");
             string menu = output.Substring(output.LastIndexOf("switch levelMusic = menuMusic"));
@@ -25,7 +25,7 @@ namespace Tests
         }
 
         [Fact]
-        public void X4_TheShockwaveHitsThePlayerUntilItExplodesAndTheTrackerLosesTheTarget()
+        public void TheShockwaveHitsThePlayerUntilItExplodesAndTheTrackerLosesTheTarget()
         {
             string output = new Game().Play("show;wait 2.1;show;wait 4.1;show", "demo");
             string[] shows = Game.Shows(output);

@@ -6,7 +6,7 @@ namespace Tests
     public class LoadoutTests
     {
         [Fact]
-        public void L1_StartLightsWithATowerChosenThenSavesHidesTheOverlayAndRunsTime()
+        public void StartLightsWithATowerChosenThenSavesHidesTheOverlayAndRunsTime()
         {
             var game = new Game();
             string output = game.Play(Game.Level1 + "click Start;wait 0.1;show;click CrossbowIcon;wait 1.2;show;click Start;wait 2;show;tap Spot1;wait 0.1;show");
@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L1_StartIsRefusedWhileTheFirstSlotIsEmpty()
+        public void StartIsRefusedWhileTheFirstSlotIsEmpty()
         {
             string show = Game.Shows(new Game("Diamond=100").Play(Game.Level1 +
                 "click Cannon/Locked/Buy;click CrossbowIcon;click CannonIcon;wait 1.2;click CrossbowIcon;wait 1.2;click Start;wait 2;show"))[0];
@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_UnlockingPaysDiamondsAndAShortBalanceOffersAnAd()
+        public void UnlockingPaysDiamondsAndAShortBalanceOffersAnAd()
         {
             string[] shows = Game.Shows(new Game("Diamond=40").Play(Game.Level1 +
                 "click Cannon/Locked;wait 0.1;show;click Infos/Cannon/Buy;click Laser/Locked/Buy;wait 0.1;show"));
@@ -43,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L3_LevelsArePaidUpToMaxAndTheButtonHidesWhileShort()
+        public void LevelsArePaidUpToMaxAndTheButtonHidesWhileShort()
         {
             string[] shows = Game.Shows(new Game("Diamond=200").Play(Game.Level1 +
                 "wait 0.1;click Crossbow/Unlock/Upgrade;wait 0.1;show;click Crossbow/Unlock/Upgrade;click Crossbow/Unlock/Upgrade;wait 0.1;show"));
@@ -58,7 +58,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L4_ATowerGoesIntoTheFirstFreeOpenSlotAndOut_AndSlotsOpenForDiamonds()
+        public void ATowerGoesIntoTheFirstFreeOpenSlotAndOut_AndSlotsOpenForDiamonds()
         {
             string[] shows = Game.Shows(new Game("Diamond=60").Play(Game.Level1 +
                 "click CrossbowIcon;wait 1.2;show;click CrossbowIcon;wait 3;show;click Slot3;wait 0.1;show;click SlotInfo/Buy;wait 0.1;show"));
@@ -70,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L5_TheLoadoutIsSavedOnStartAndRestoredOnTheNextLevel()
+        public void TheLoadoutIsSavedOnStartAndRestoredOnTheNextLevel()
         {
             var game = new Game("Diamond=200");
             game.Play(Game.Level1 + "click Cannon/Locked/Buy;click Cannon/Unlock/Upgrade;click Slot3;click SlotInfo/Buy;" +
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L6_TheTutorialLeadsTheFirstRunAndShowsTheCannonOnTheSecond()
+        public void TheTutorialLeadsTheFirstRunAndShowsTheCannonOnTheSecond()
         {
             var game = new Game();
             string[] shows = Game.Shows(game.Play(Game.Level1 + "wait 1.6;show;click Tutorial/Crossbow;wait 0.1;show;click Tutorial/TypeTowers;wait 0.1;show;" +

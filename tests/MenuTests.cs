@@ -7,7 +7,7 @@ namespace Tests
     public class MenuTests
     {
         [Fact]
-        public void M1_StarsOnALevelOpenTheNextAndPlayLoadsThePickedLevel()
+        public void StarsOnALevelOpenTheNextAndPlayLoadsThePickedLevel()
         {
             string[] shows = Game.Shows(new Game("Level1=2").Play("show;click Level2/Unlocked;click Play;show;wait 0.1;show"));
             Assert.Contains("Canvas/Levels/Level1/Unlocked/Stars: **", shows[0]);
@@ -20,7 +20,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M1_PlayWithNoLevelPickedStaysInTheMenu()
+        public void PlayWithNoLevelPickedStaysInTheMenu()
         {
             string[] shows = Game.Shows(new Game().Play("click Play;wait 0.1;show"));
             Assert.Contains("Canvas/Levels/Level2/Locked: locked", shows[0]);
@@ -28,27 +28,27 @@ namespace Tests
         }
 
         [Fact]
-        public void M1_GodModeOpensEveryLevel()
+        public void GodModeOpensEveryLevel()
         {
             string show = Game.Shows(new Game().Play("show", god: true))[0];
             Assert.Contains("Canvas/Levels/Level3/Unlocked: level 3", show);
         }
 
         [Fact]
-        public void M2_StarTotalAddsTheSavedStarsOfTheLevels()
+        public void StarTotalAddsTheSavedStarsOfTheLevels()
         {
             Assert.Contains("Canvas/Stars: 4/9", new Game("Level1=3;Level2=1").Play("show"));
         }
 
         [Fact]
-        public void M3_DiamondLabelShowsTheBalanceAndGodModeSets9999()
+        public void DiamondLabelShowsTheBalanceAndGodModeSets9999()
         {
             Assert.Contains("Canvas/Diamond: 42", new Game("Diamond=42").Play("show"));
             Assert.Contains("Canvas/Diamond: 9999", new Game("Diamond=42").Play("show", god: true));
         }
 
         [Fact]
-        public void M4_AWatchedAdGivesTwoDiamonds()
+        public void AWatchedAdGivesTwoDiamonds()
         {
             string output = new Game("Diamond=5").Play("click WatchAd;wait 0.1;show");
             Assert.Contains("ad: rewarded", output);
@@ -56,7 +56,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M5_ExitShowsTheBeforeExitAdAndEndsTheProgram()
+        public void ExitShowsTheBeforeExitAdAndEndsTheProgram()
         {
             string output = new Game().Play("click Exit;show");
             Assert.Contains("ad: before exit", output);
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M6_MusicAndSoundSwitchesShowTheirOffOverlayAgainAtStart()
+        public void MusicAndSoundSwitchesShowTheirOffOverlayAgainAtStart()
         {
             string output = new Game().Play("click Music/Switch;click Sound/Switch;" + Game.Level1 + "click Pause;click Menu;wait 0.1;show;click MusicOff;click Sound/SoundOff;show");
             string[] shows = Game.Shows(output);
@@ -81,7 +81,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M7_LabelsShowTheRussianTextOfTheirKeys()
+        public void LabelsShowTheRussianTextOfTheirKeys()
         {
             string show = Game.Shows(new Game().Play("show"))[0];
             Assert.Contains("Canvas/Title: Защита башен", show);
@@ -91,13 +91,13 @@ namespace Tests
         }
 
         [Fact]
-        public void M8_ALargeScreenIsScaledTo1280Wide()
+        public void ALargeScreenIsScaledTo1280Wide()
         {
             Assert.Contains("log: 1280x720", new Game().Play(""));
         }
 
         [Fact]
-        public void M9_ACardShowsItsInfoFliesIntoTheFirstFreeOpenSlotAndBack_AndAClosedSlotTakesNoneUntilOpened()
+        public void ACardShowsItsInfoFliesIntoTheFirstFreeOpenSlotAndBack_AndAClosedSlotTakesNoneUntilOpened()
         {
             string[] shows = Game.Shows(new Game().Play("show;click Cannon;wait 0.1;show;click Info/Cannon/Select;click Acid;click Info/Acid/Select;click Laser;click Info/Laser/Select;wait 3;show;" +
                 "click Slot3/Open;click Laser;click Info/Laser/Select;click Cannon;wait 3;show"));
@@ -111,7 +111,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M10_BuyingATowerTakesItsPriceOnlyWhenTheBalanceCoversIt()
+        public void BuyingATowerTakesItsPriceOnlyWhenTheBalanceCoversIt()
         {
             string show = Game.Shows(new Game("Diamond=25").Play("click Shop/Crossbow/Buy;click Shop/Cannon/Buy;wait 0.1;show"))[0];
             Assert.Contains("Canvas/Diamond: 5", show);
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M11_AnUpgradeStepIsPaidMarkedBoughtAndOpensTheNext()
+        public void AnUpgradeStepIsPaidMarkedBoughtAndOpensTheNext()
         {
             string show = Game.Shows(new Game("Diamond=100").Play("click Shop/Crossbow/Upgrades/Step1/CanBuy;wait 0.1;show"))[0];
             Assert.Contains("Canvas/Diamond: 70", show);
@@ -129,7 +129,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M11_AShortBalanceBuysNoStepAndTheLastStepOpensNone()
+        public void AShortBalanceBuysNoStepAndTheLastStepOpensNone()
         {
             string show = Game.Shows(new Game("Diamond=100").Play(
                 "click Shop/Tesla/Upgrades/Step1/CanBuy;wait 0.1;click Shop/Tesla/Upgrades/Step2/CanBuy;wait 0.1;show"))[0];
